@@ -111,7 +111,7 @@ public class BossBehaviour : MonoBehaviour
         {
             case EBossState.Idle:
                 {
-                    if (GameManager._instance.getPlayerController.GetSetState != CharacterMovement.EState.Idle)
+                    if (GameManager._instance.getPlayerController.GetSetState != StarController.EStarState.Idle)
                     {
                         _audiosource.enabled = true;
                         _eCurrentBossState = EBossState.Chase;
@@ -222,7 +222,7 @@ public class BossBehaviour : MonoBehaviour
     {
         if (_gameref._activeGameMode != null && _gameref._activeGameMode.GetGameOverState)
         {
-            if (_eCurrentBossState != EBossState.Dying || _eCurrentBossState != EBossState.Dead)
+            if (_eCurrentBossState != EBossState.Dying && _eCurrentBossState != EBossState.Dead)
             {
                 _eCurrentBossState = EBossState.Idle;
             }

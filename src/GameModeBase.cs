@@ -357,6 +357,7 @@ public class GameModeBase : MonoBehaviour
     // ---------------------------------------------------------------------------
     public void Slowtime()
     {
+        if (_bSlowMo) { Time.timeScale = 0.25f; }
     }
 
 

@@ -54,11 +54,11 @@ public class MenuManager : MonoBehaviour {
         {
             ShowMenu(TrialMenu1);
         }
-        else if (GameManager._instance.trialindex <= 18)
+        else if (GameManager._instance.trialindex <= 17)
         {
             ShowMenu(TrialMenu2);
         }
-        else if (GameManager._instance.trialindex <= 27)
+        else if (GameManager._instance.trialindex <= 26)
         {
             ShowMenu(TrialMenu3);
         }

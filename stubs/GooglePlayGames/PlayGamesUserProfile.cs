@@ -1,0 +1,19 @@
+// Stand-in for the Google Play Games plugin's PlayGamesUserProfile, not the vendor's code.
+namespace GooglePlayGames
+{
+    public class PlayGamesUserProfile
+    {
+        protected PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
+        {
+            this.displayName = displayName;
+            this.playerId = playerId;
+            this.avatarUrl = avatarUrl;
+        }
+
+        public string displayName { get; }
+
+        public string playerId { get; }
+
+        public string avatarUrl { get; }
+    }
+}
