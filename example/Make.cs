@@ -31,13 +31,13 @@ namespace Example
 
         public static Text Text(string name, Transform parent) => Ui(name, parent, typeof(Text)).GetComponent<Text>();
 
-        /// <summary>A button with a "Text" child; the click is wired as the scene's OnClick would be.</summary>
+        /// <summary>A button with a "Text" child labelled with its name; the click is wired as the scene's OnClick would be.</summary>
         public static Button Button(string name, Transform parent, Action onClick = null, params Type[] components)
         {
             var list = new List<Type> { typeof(Image), typeof(Button) };
             list.AddRange(components);
             var b = Ui(name, parent, list.ToArray()).GetComponent<Button>();
-            Text("Text", b.transform);
+            Text("Text", b.transform).text = name;
             if (onClick != null) b.onClick.AddListener(onClick);
             return b;
         }

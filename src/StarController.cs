@@ -108,14 +108,14 @@ public class StarController : MonoBehaviour
     }
 
     /// <summary>
-    /// Decides the shot on release. A super-charged shot is also a charged one. The impulse is
-    /// applied on the next FixedUpdate, once ButtonSwipe has set _SwipeEnd.
+    /// Decides the shot on release; the two flags are exclusive, as the boss's damage check expects.
+    /// The impulse is applied on the next FixedUpdate, once ButtonSwipe has set _SwipeEnd.
     /// </summary>
     public void OnChargeExit()
     {
         _isSuperChargedShot = Time.time > _ChargeTimer + _superChargeTime;
-        _isChargedShot = Time.time > _ChargeTimer;
-        if (_isChargedShot)
+        _isChargedShot = !_isSuperChargedShot && Time.time > _ChargeTimer;
+        if (_isChargedShot || _isSuperChargedShot)
         {
             GameManager._instance._activeGameMode.SetChargeShots = 1;
         }

@@ -8,7 +8,10 @@ namespace Example
     {
         public static void Build()
         {
-            var gm = Make.Go("GameManager", null, typeof(GameManager), typeof(GameModeTrial), typeof(GameModeTutorial), typeof(GameModeBase));
+            // ADManager and BratazoManager keep no object of their own across scenes: they ride on the
+            // GameManager's, which is kept.
+            Make.Go("GameManager", null, typeof(GameManager), typeof(GameModeTrial), typeof(GameModeTutorial), typeof(GameModeBase),
+                typeof(ADManager), typeof(BratazoManager));
             BuildHud();
             Make.Go("LanguageManager", null, typeof(LanguageManager));
             var music = Make.Go("MusicManager", null, typeof(AudioSource), typeof(MusicManager)).GetComponent<MusicManager>();
@@ -16,8 +19,6 @@ namespace Example
             music._audio.clip = Make.Clip("Music");
             music._winClip = Make.Clip("Win");
             music._loseClip = Make.Clip("Lose");
-            Make.Go("ADManager", null, typeof(ADManager));
-            Make.Go("BratazoManager", null, typeof(BratazoManager));
             Make.Go("GPGHelper", null, typeof(GPGHelper));
             Make.Go("SpinManager", null, typeof(SpinManager));
         }
