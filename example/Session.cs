@@ -117,6 +117,19 @@ namespace Example
             return x != null && x.gameObject.activeInHierarchy ? x.GetComponent<Text>().text.Replace("\n", " / ") : "";
         }
 
+        private static string Flashing(string path) => Hud.Find(path).GetComponent<Animation>().isPlaying ? " (flashing)" : "";
+
+        /// <summary>The star's state, where it is and flies, and whether the swipe and steering controls are on.</summary>
+        private static string Player(StarController p)
+        {
+            Vector3 at = p.transform.position, v = p.GetComponent<Rigidbody>().velocity;
+            string F(float x) => x.ToString("0.0", CultureInfo.InvariantCulture);
+            return p.GetSetState + " at (" + F(at.x) + ", " + F(at.y) + ") moving (" + F(v.x) + ", " + F(v.y) + ")"
+                + (p._isChargedShot ? " charged" : p._isSuperChargedShot ? " super-charged" : "")
+                + ", swipe " + (Hud.Find("HoldButton").gameObject.activeInHierarchy ? "on" : "off")
+                + ", steering " + (Hud.Find("LeftButton").GetComponent<Button>().enabled ? "on" : "off");
+        }
+
         /// <summary>What the screen shows now.</summary>
         public static string Show()
         {
@@ -145,10 +158,23 @@ namespace Example
             foreach (Transform g in gates) if (g.gameObject.activeSelf) shown++;
             sb.Append("mode: ").Append(gm._eCurrentGameMode);
             if (gm._eCurrentGameMode == GameManager.EGameMode.Tutorial) sb.Append(" step: ").Append(mode._eTutorialState);
-            sb.Append("\nscore: ").Append(T(Hud, "ScoreBar/Score")).Append("  time: ").Append(T(Hud, "Time/Text"))
-              .Append("  health: ").Append(HUDController._instance.GetSetHealthIndex).Append("  gates: ").Append(shown)
+            if (Hud.Find("PauseMenu").gameObject.activeInHierarchy) sb.Append("  paused");
+            if (Hud.Find("TutorialMask").gameObject.activeInHierarchy) sb.Append("  tutorial mask: ").Append(T(Hud, "TutorialMask/Help"));
+            if (Time.timeScale != 1f) sb.Append(Time.timeScale == 0f ? "  time stopped" : "  slow motion x" + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+            sb.Append("\nscore: ").Append(T(Hud, "ScoreBar/Score")).Append("  time: ").Append(T(Hud, "Time/Text")).Append(Flashing("Time"))
+              .Append("  health: ").Append(HUDController._instance.GetSetHealthIndex).Append(Flashing("Health")).Append("  gates: ").Append(shown)
+              .Append(T(Hud, "TrialTargetScores/Bronze").Length == 0 ? "" : "\ntargets: " + T(Hud, "TrialTargetScores/Bronze") + "  " + T(Hud, "TrialTargetScores/Silver")
+                  + "  " + T(Hud, "TrialTargetScores/Gold") + "  " + T(Hud, "Highscore") + " " + T(Hud, "Highscore/HighscoreText"))
               .Append("\nobjective: ").Append(T(Hud, "Objective")).Append("\ncombo: ").Append(T(Hud, "ComboText"))
-              .Append("\nplayer: ").Append(player != null ? player.GetSetState.ToString() : "none");
+              .Append("\nplayer: ").Append(player != null ? Player(player) : "none");
+            if (Hud.Find("RoomComplete").gameObject.activeInHierarchy) sb.Append("\nroom complete");
+            if (Hud.Find("BossHealthBar").gameObject.activeInHierarchy) sb.Append("\nboss health bar: ").Append(Hud.Find("BossHealthBar").GetComponent<Slider>().value);
+            var boss = GameObject.Find("Moon")?.GetComponent<BossBehaviour>();
+            if (boss != null)
+                sb.Append(", the moon: ").Append(boss._eCurrentBossState).Append(" at (").Append(boss.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture))
+                  .Append(", ").Append(boss.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture)).Append(")");
+            foreach (var n in new[] { "WaveNum", "ArcadeEndText" })
+                if (T(Hud, n).Length > 0) sb.Append("\n").Append(n).Append(": ").Append(T(Hud, n));
             var over = Hud.Find("GameOverMenu");
             if (over.gameObject.activeInHierarchy)
             {
@@ -156,6 +182,9 @@ namespace Example
                 foreach (var n in new[] { "GameOverMessage", "TimeOut", "Death", "Breakdown", "Total", "Newhighscore", "Newhighwave", "Currency" })
                     if (T(over, n).Trim(' ', '/').Length > 0) sb.Append("\n  ").Append(n).Append(": ").Append(T(over, n).Trim(' ', '/'));
                 sb.Append("\n  next: ").Append(Scenes.Pressable(over.Find("Next").GetComponent<Button>()) ? "enabled" : "disabled");
+                sb.Append("  leaderboard: ").Append(Scenes.Pressable(over.Find("Leaderboard").GetComponent<Button>()) ? "enabled" : "disabled");
+                if (GooglePlayGames.PlayGamesPlatform.LeaderboardsShown.Count > 0)
+                    sb.Append("\n  leaderboard shown: ").Append(GooglePlayGames.PlayGamesPlatform.LeaderboardsShown.Last());
             }
             return sb.ToString();
         }

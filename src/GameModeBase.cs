@@ -327,7 +327,6 @@ public class GameModeBase : MonoBehaviour
             if (_numpickups > 1) { 
                 _timeSincePrevPickup = Time.time - _prevPickupTime; 
                 _distanceFromPrevPickup = Vector3.Distance(pickuppos,_previousPickupPos);
-                _pickupchainbreakTime = Time.time + _timeThreshold;
             }
             _prevPickupTime = Time.time;
             _previousPickupPos = pickuppos;
@@ -350,6 +349,8 @@ public class GameModeBase : MonoBehaviour
                 _timeThreshold = 1f;
                 _currDistanceThreshold = _distanceThresholdMin;
             }
+            // The break time follows the window just set, so Update keeps a widened window too.
+            if (_numpickups > 1) { _pickupchainbreakTime = Time.time + _timeThreshold; }
         }
         else _enemieskilled++;
     }

@@ -75,6 +75,7 @@ public class PickupBehaviour : MonoBehaviour {
             if(_IsBratazo)
             {
                 _gameref._activeGameMode.getbratazos = 1;
+                SeldeVik.BratazoHelper.BratazoPickupEvent();
             }
         }
 	}

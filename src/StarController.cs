@@ -126,8 +126,12 @@ public class StarController : MonoBehaviour
         _isShotPending = true;
     }
 
+    /// <summary>
+    /// A dead star is not stunned: the stun's end would turn its controls back on.
+    /// </summary>
     public void OnStun(float t)
     {
+        if (_currentState == EStarState.Death) { return; }
         HUDController._instance.DisableControls(t);
     }
 

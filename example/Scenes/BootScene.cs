@@ -70,7 +70,7 @@ namespace Example
             Make.Text("FPS", c);
             hud._objectiveText = Make.Text("Objective", c);
             hud._BossHealthBar = Make.Ui("BossHealthBar", c, typeof(Slider));
-            hud._BossHealthBar.GetComponent<Slider>().maxValue = 100;
+            hud._BossHealthBar.GetComponent<Slider>().maxValue = 120; // the boss's full health
             hud._artefactMessage = Make.Text("ArtefactMessage", c).gameObject;
             hud._teleportMessage = Make.Text("TeleportMessage", c).gameObject;
 

@@ -26,9 +26,9 @@ namespace Example
             Host.Reset();
             BratazoEngine.Reset();
             Social.ResetForHost();
-            FB.Posts.Clear();
+            FB.Reset();
             PlayGamesPlatform.LeaderboardsShown.Clear();
-            Advertisement.ResultToReport = ShowResult.Finished;
+            Advertisement.Reset();
             typeof(LanguageManager).GetField("OnLanguageChanged", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             UnityEngine.Random.InitState(seed);
             Directory.CreateDirectory(saveDir);

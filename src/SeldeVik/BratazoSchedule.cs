@@ -35,12 +35,7 @@ namespace SeldeVik {
 		private Dictionary<string,PackageFile> fileDict = new Dictionary<string, PackageFile>();
 
 		public PackageFile getFileInfo(string name) {
-			// fileDict is never filled by the code shown here, so this returns null unless entries
-			// are added elsewhere.
-			if (fileDict.ContainsKey(name)) {
-				return fileDict[name];
-			}
-			return null;
+			return packageFiles.Find(f => f.name == name);
 		}
 	}
 	// Actual requests for content and UI resources
@@ -76,9 +71,7 @@ namespace SeldeVik {
 		public static void getAsset1(string url, Func<KarmaDataResult<object>, object> cb) {
 			// handle assets package urls
 			string content = null;
-			// A relative url makes this constructor throw, so the relative branch below is never
-			// reached with such input.
-			Uri uri = new Uri(url);
+			Uri uri = new Uri(url, UriKind.RelativeOrAbsolute);
 			if (!uri.IsAbsoluteUri) {
 				url = defaultLocation + "/" + url;
 			}

@@ -16,6 +16,14 @@ namespace UnityEngine.Advertisements
         // Host/test: the placement of the last Show, null before any.
         public static string LastPlacementShown { get; private set; }
 
+        // Host/test: not initialized (no ad ready), Finished to report, no placement shown.
+        public static void Reset()
+        {
+            isInitialized = false;
+            ResultToReport = ShowResult.Finished;
+            LastPlacementShown = null;
+        }
+
         public static void Initialize(string gameId, bool testMode)
         {
             isInitialized = true;

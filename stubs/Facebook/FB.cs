@@ -44,9 +44,31 @@ namespace Facebook.Unity
                 { "picture", picture },
                 { "mediaSource", mediaSource }
             });
-            if (callback != null)
+            // The dialog answers after it closes: on the next frame.
+            var dialog = new UnityEngine.GameObject("FacebookShareDialog").AddComponent<ShareDialog>();
+            UnityEngine.Object.DontDestroyOnLoad(dialog.gameObject);
+            dialog.callback = callback;
+        }
+
+        // Host/test: not initialized, logged out, no posts.
+        public static void Reset()
+        {
+            IsInitialized = false;
+            IsLoggedIn = false;
+            Posts.Clear();
+        }
+
+        private class ShareDialog : UnityEngine.MonoBehaviour
+        {
+            internal Action<IShareResult> callback;
+
+            private void Update()
             {
-                callback(new ShareResult());
+                Destroy(gameObject);
+                if (callback != null)
+                {
+                    callback(new ShareResult());
+                }
             }
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics (the Unity engine is not available here): bodies move by their
 // velocity each fixed step (no gravity); spheres that start touching get OnTriggerEnter or
 // OnCollisionEnter once per contact start,
-// sent to disabled scripts too, as Unity does.
+// sent to disabled scripts too, as Unity does; pairs of layers the project's collision matrix
+// ignores never touch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,9 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+    /// <summary>The axes a body may not move along (only the one the host sets).</summary>
+    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionZ = 8 }
 
     public class Rigidbody : Component
     {
@@ -19,6 +23,7 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public bool isKinematic;
         public bool useGravity = true;
+        public RigidbodyConstraints constraints;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += Change(force, mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => angularVelocity += Change(torque, mode);
@@ -38,6 +43,7 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (isKinematic) return;
+            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0f;
             velocity *= 1f / (1f + drag * dt);
             angularVelocity *= 1f / (1f + angularDrag * dt);
             transform.position += velocity * dt;
@@ -99,6 +105,16 @@ namespace UnityEngine
     public static class Physics
     {
         private static HashSet<(int, int)> _touching = new HashSet<(int, int)>();
+        private static readonly HashSet<(int, int)> _ignored = new HashSet<(int, int)>();
+
+        /// <summary>The project's layer collision matrix: colliders on these two layers never touch.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore) _ignored.Add(key); else _ignored.Remove(key);
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => _ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 
         private static Collider[] Active() =>
             Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g._components.OfType<Collider>()).Where(c => c._enabled && !c._destroyed).ToArray();
@@ -119,6 +135,7 @@ namespace UnityEngine
                     Collider a = cols[i], b = cols[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == null && rb == null || ra == rb) continue;
+                    if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     if (Vector3.Distance(a.Center, b.Center) > a.WorldRadius + b.WorldRadius) continue;
                     var key = (a.GetInstanceID(), b.GetInstanceID());
                     now.Add(key);
@@ -159,6 +176,6 @@ namespace UnityEngine
                     if (!mb._destroyed && go.activeInHierarchy) Engine.Send(mb, message, arg);
         }
 
-        internal static void Reset() => _touching.Clear();
+        internal static void Reset() { _touching.Clear(); _ignored.Clear(); }
     }
 }

@@ -22,7 +22,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             foreach (var s in Engine.Scenes)
-                if (s.Value.name == sceneName) { LoadScene(s.Key); return; }
+                if (s.Value.name == sceneName || new Scene { name = s.Value.name }.path == sceneName) { LoadScene(s.Key); return; }
             throw new ArgumentException("Scene '" + sceneName + "' is not registered with the host.");
         }
 
