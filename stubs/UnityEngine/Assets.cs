@@ -7,11 +7,9 @@ namespace UnityEngine
     public class Material : Object
     {
         public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = Vector2.one;
-        public Color color = Color.white;
 
         public Material(string name) { this.name = name; }
-        public Material(Material source) { name = source.name; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; color = source.color; }
+        public Material(Material source) { name = source.name; mainTextureOffset = source.mainTextureOffset; }
     }
 
     public class Sprite : Object { }

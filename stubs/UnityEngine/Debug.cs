@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write("Log", message);
-        public static void LogWarning(object message) => Write("Warning", message);
         public static void LogError(object message) => Write("Error", message);
     }
 }

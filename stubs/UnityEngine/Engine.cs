@@ -203,7 +203,7 @@ namespace UnityEngine
             Transform t = go.transform, s = src.transform;
             t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
             if (s is RectTransform rs && t is RectTransform rt)
-            { rt.offsetMin = rs.offsetMin; rt.offsetMax = rs.offsetMax; rt.sizeDelta = rs.sizeDelta; rt.anchoredPosition = rs.anchoredPosition; }
+            { rt.offsetMin = rs.offsetMin; rt.offsetMax = rs.offsetMax; rt.sizeDelta = rs.sizeDelta; }
             if (parent != null) { t._parent = parent; parent._children.Add(t); }
             foreach (var c in src._components)
             {
@@ -285,14 +285,12 @@ namespace UnityEngine
         }
 
         internal static void Invoke(MonoBehaviour owner, string method, float t) => _invokes.Add((owner, method, Time.time + t));
-        internal static void CancelInvoke(MonoBehaviour owner) => _invokes.RemoveAll(i => i.owner == (object)owner);
 
         // ---------------------------------------------------------------- the frame
 
         internal static void Frame(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             RunStarts();

@@ -113,6 +113,5 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Space, Return, Mouse0 }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static bool GetKeyUp(KeyCode key) => KeysUp.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && MouseDown;
-        public static Vector3 mousePosition { get; internal set; }
 
         internal static void EndFrame() { KeysUp.Clear(); MouseDown = false; }
     }

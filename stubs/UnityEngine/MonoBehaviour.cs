@@ -14,11 +14,7 @@ namespace UnityEngine
         /// <summary>Stops this script's running coroutines whose iterator method has that name.</summary>
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.MethodName == methodName);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvoke(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     /// <summary>The axes a body may not move along (only the one the host sets).</summary>
     [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionZ = 8 }
@@ -22,7 +22,6 @@ namespace UnityEngine
         public float drag;
         public float angularDrag = 0.05f;
         public bool isKinematic;
-        public bool useGravity = true;
         public RigidbodyConstraints constraints;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += Change(force, mode);
@@ -31,13 +30,7 @@ namespace UnityEngine
 
         private Vector3 Change(Vector3 f, ForceMode mode)
         {
-            switch (mode)
-            {
-                case ForceMode.Impulse: return f / mass;
-                case ForceMode.VelocityChange: return f;
-                case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
-                default: return f / mass * Time.fixedDeltaTime;
-            }
+            return mode == ForceMode.Impulse ? f / mass : f / mass * Time.fixedDeltaTime;
         }
 
         internal void Step(float dt)

@@ -14,8 +14,6 @@ namespace UnityEngine
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) => min + (float)_rng.NextDouble() * (max - min);
 
-        public static float value => (float)_rng.NextDouble();
-
         public static Vector2 insideUnitCircle
         {
             get

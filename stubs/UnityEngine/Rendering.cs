@@ -84,7 +84,6 @@ namespace UnityEngine
     {
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public float alpha = 1f;
     }
 
     public class Camera : Behaviour

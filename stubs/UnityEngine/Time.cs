@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -14,7 +13,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = fixedTime = 0f;
+            time = deltaTime = fixedTime = 0f;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
             frameCount = 0;

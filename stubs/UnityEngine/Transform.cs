@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform _parent;
@@ -49,7 +47,6 @@ namespace UnityEngine
         }
 
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => _children.Count;
         public Transform GetChild(int i) => _children[i];
 
         public void SetParent(Transform p, bool worldPositionStays = true)
@@ -96,17 +93,14 @@ namespace UnityEngine
             foreach (var c in _children.ToArray()) c.SetParent(null, true);
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulers);
-            else rotation = Quaternion.Euler(eulers) * rotation;
-        }
+        /// <summary>Turns by Euler angles about its own axes.</summary>
+        public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 offsetMin, offsetMax, sizeDelta, anchoredPosition;
+        public Vector2 offsetMin, offsetMax, sizeDelta;
     }
 }

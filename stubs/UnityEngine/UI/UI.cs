@@ -15,7 +15,6 @@ namespace UnityEngine.UI
     public class Image : MonoBehaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class Selectable : MonoBehaviour
@@ -37,8 +36,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue, maxValue = 1f;
+        public float maxValue = 1f;
         private float _value;
-        public float value { get => _value; set => _value = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => _value; set => _value = Mathf.Clamp(value, 0f, maxValue); }
     }
 }
