@@ -119,12 +119,13 @@ namespace Example
 
         private static string Flashing(string path) => Hud.Find(path).GetComponent<Animation>().isPlaying ? " (flashing)" : "";
 
+        /// <summary>A point's x and y with one decimal.</summary>
+        private static string XY(Vector3 v) => "(" + v.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + v.y.ToString("0.0", CultureInfo.InvariantCulture) + ")";
+
         /// <summary>The star's state, where it is and flies, and whether the swipe and steering controls are on.</summary>
         private static string Player(StarController p)
         {
-            Vector3 at = p.transform.position, v = p.GetComponent<Rigidbody>().velocity;
-            string F(float x) => x.ToString("0.0", CultureInfo.InvariantCulture);
-            return p.GetSetState + " at (" + F(at.x) + ", " + F(at.y) + ") moving (" + F(v.x) + ", " + F(v.y) + ")"
+            return p.GetSetState + " at " + XY(p.transform.position) + " moving " + XY(p.GetComponent<Rigidbody>().velocity)
                 + (p._isChargedShot ? " charged" : p._isSuperChargedShot ? " super-charged" : "")
                 + ", swipe " + (Hud.Find("HoldButton").gameObject.activeInHierarchy ? "on" : "off")
                 + ", steering " + (Hud.Find("LeftButton").GetComponent<Button>().enabled ? "on" : "off");
@@ -171,8 +172,7 @@ namespace Example
             if (Hud.Find("BossHealthBar").gameObject.activeInHierarchy) sb.Append("\nboss health bar: ").Append(Hud.Find("BossHealthBar").GetComponent<Slider>().value);
             var boss = GameObject.Find("Moon")?.GetComponent<BossBehaviour>();
             if (boss != null)
-                sb.Append(", the moon: ").Append(boss._eCurrentBossState).Append(" at (").Append(boss.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture))
-                  .Append(", ").Append(boss.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture)).Append(")");
+                sb.Append(", the moon: ").Append(boss._eCurrentBossState).Append(" at ").Append(XY(boss.transform.position));
             foreach (var n in new[] { "WaveNum", "ArcadeEndText" })
                 if (T(Hud, n).Length > 0) sb.Append("\n").Append(n).Append(": ").Append(T(Hud, n));
             var over = Hud.Find("GameOverMenu");

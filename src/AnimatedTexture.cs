@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class AnimatedTexture : MonoBehaviour
 {
-    public int columns = 2;
-    public int rows = 2;
-    public float framesPerSecond = 10f;
+    public int _columns = 2;
+    public int _rows = 2;
+    public float _framesPerSecond = 10f;
 
     private Renderer _ren;
     private float _frameTime = 0f;
@@ -22,11 +22,11 @@ public class AnimatedTexture : MonoBehaviour
     void Update()
     {
         _frameTime += Time.deltaTime;
-        if (_frameTime < 1f / framesPerSecond) { return; }
+        if (_frameTime < 1f / _framesPerSecond) { return; }
         _frameTime = 0f;
 
-        _frame = (_frame + 1) % (columns * rows);
+        _frame = (_frame + 1) % (_columns * _rows);
         // Texture offsets start at the bottom left, so the first row of the sheet is the top one.
-        _ren.material.mainTextureOffset = new Vector2((_frame % columns) / (float)columns, 1f - (_frame / columns + 1) / (float)rows);
+        _ren.material.mainTextureOffset = new Vector2((_frame % _columns) / (float)_columns, 1f - (_frame / _columns + 1) / (float)_rows);
     }
 }

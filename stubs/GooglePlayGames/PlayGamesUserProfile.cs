@@ -5,15 +5,6 @@ namespace GooglePlayGames
     {
         protected PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
         {
-            this.displayName = displayName;
-            this.playerId = playerId;
-            this.avatarUrl = avatarUrl;
         }
-
-        public string displayName { get; }
-
-        public string playerId { get; }
-
-        public string avatarUrl { get; }
     }
 }

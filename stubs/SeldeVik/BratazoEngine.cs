@@ -12,7 +12,6 @@ namespace SeldeVik
         private readonly Dictionary<string, Action<Dictionary<string, object>>> functions =
             new Dictionary<string, Action<Dictionary<string, object>>>();
 
-        private SeldeVikDelegate engineDelegate;
 
         public Server server { get; } = new Server();
 
@@ -41,7 +40,6 @@ namespace SeldeVik
         // The engine is ready at once, so the delegate hears BratazoReady right away.
         public void setDelegate(SeldeVikDelegate d)
         {
-            engineDelegate = d;
             if (d != null)
             {
                 d.BratazoReady();
@@ -63,11 +61,10 @@ namespace SeldeVik
             }
         }
 
-        // Host/test: forgets registered functions, the delegate, the events and the priority.
+        // Host/test: forgets registered functions, the events and the priority.
         public static void Reset()
         {
             instance.functions.Clear();
-            instance.engineDelegate = null;
             instance.events.Clear();
             instance.allowedPriority = 0;
         }

@@ -5,14 +5,8 @@ namespace SeldeVik
     {
         public KarmaDataResult(string status, string error, T data)
         {
-            this.status = status;
-            this.error = error;
             this.data = data;
         }
-
-        public string status { get; }
-
-        public string error { get; }
 
         public T data { get; }
     }

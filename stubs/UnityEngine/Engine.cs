@@ -57,8 +57,6 @@ namespace UnityEngine
             return _methods[(type, name)] = m;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) => Find(mb.GetType(), name) != null;
-
         internal static void Send(MonoBehaviour mb, string name, object arg = null)
         {
             MethodInfo m = Find(mb.GetType(), name);

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 1f / 60f;
+        private const float FrameTime = 1f / 60f;
 
         /// <summary>Exceptions thrown by scripts' messages and coroutines (logged and skipped, as Unity does).</summary>
         public static IReadOnlyList<Exception> Errors => Engine.Errors;

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         /// <summary>Stops this script's running coroutines whose iterator method has that name.</summary>
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.MethodName == methodName);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
     }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public virtual string name { get => _name; set => _name = value; }
 
-        public int GetInstanceID() => _id;
-
         private static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
 
         public static bool operator ==(Object a, Object b)

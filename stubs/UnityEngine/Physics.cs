@@ -130,7 +130,7 @@ namespace UnityEngine
                     if (ra == null && rb == null || ra == rb) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     if (Vector3.Distance(a.Center, b.Center) > a.WorldRadius + b.WorldRadius) continue;
-                    var key = (a.GetInstanceID(), b.GetInstanceID());
+                    var key = (a._id, b._id);
                     now.Add(key);
                     if (!_touching.Contains(key)) started.Add((a, b));
                 }

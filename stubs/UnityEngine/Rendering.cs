@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         [NonSerialized] private bool _instanced;
 
@@ -61,7 +60,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
 
         /// <summary>Every clip this source played, in order, for the host and tests.</summary>
@@ -69,16 +67,10 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; Played.Add(clip); }
         public void Pause() => isPlaying = false;
-        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip c) => Played.Add(c);
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-    }
+    public class ParticleSystem : Component { }
 
     public class CanvasGroup : Behaviour
     {
@@ -88,15 +80,13 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 10f;
-
         /// <summary>The camera tagged "MainCamera".</summary>
         public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 
-        /// <summary>A plain projection onto a 1080 x 1920 screen centred on the camera.</summary>
+        /// <summary>A plain projection onto a 1080 x 1920 screen centred on the camera, 20 units high.</summary>
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
-            float ppu = 1920f / (2f * orthographicSize);
+            const float ppu = 1920f / 20f;
             Vector3 d = p - transform.position;
             return new Vector3(540f + d.x * ppu, 960f + d.y * ppu, d.z);
         }

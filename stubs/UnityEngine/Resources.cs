@@ -26,16 +26,11 @@ namespace UnityEngine
                 if (file == null) return null;
                 asset = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
             }
-            else if (type == typeof(GameObject) || type == typeof(Object))
+            else
             {
                 Engine.BuildingAsset = true;
                 try { asset = new GameObject(Path.GetFileName(path)); }
                 finally { Engine.BuildingAsset = false; }
-            }
-            else
-            {
-                asset = (Object)Activator.CreateInstance(type, true);
-                asset.name = Path.GetFileName(path);
             }
             Assets[path] = asset;
             return asset;
