@@ -126,7 +126,7 @@ namespace Example
         private static string Player(StarController p)
         {
             return p.GetSetState + " at " + XY(p.transform.position) + " moving " + XY(p.GetComponent<Rigidbody>().velocity)
-                + (p._isChargedShot ? " charged" : p._isSuperChargedShot ? " super-charged" : "")
+                + (p._isSuperChargedShot ? " super-charged" : p._isChargedShot ? " charged" : "")
                 + ", swipe " + (Hud.Find("HoldButton").gameObject.activeInHierarchy ? "on" : "off")
                 + ", steering " + (Hud.Find("LeftButton").GetComponent<Button>().enabled ? "on" : "off");
         }

@@ -135,10 +135,12 @@ public class ADManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The cooldown restarts even when no ad was ready and nothing was shown.
+    /// Nothing happens before the cooldown is over. The cooldown restarts even when no ad was
+    /// ready and nothing was shown.
     /// </summary>
     public void CanWatchAD()
     {
+        if (!IsADWatchable()) { return; }
         ShowRewardedAdCurrency();
         _AdTime = Time.time + _AdCooldown;
     }

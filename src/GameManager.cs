@@ -8,15 +8,16 @@ using UnityEngine.SceneManagement;
 public class GameManager : MonoBehaviour
 {
     /// <summary>
-    /// None (0) means no game is running, as in the menu.
+    /// Adventure (0) has no game of its own: it is what a new GameManager holds and what the return
+    /// to the menu sets, so the menu shows its main page.
     /// </summary>
-    public enum EGameMode { None, Adventure, Star, Moon, Survival, Trial, Tutorial };
+    public enum EGameMode { Adventure, Star, Moon, Survival, Trial, Tutorial };
 
     public static GameManager _instance;
     public static PlayerProfile _playerProfile;
 
-    public EGameMode _eCurrentGameMode = EGameMode.None;
-    public EGameMode _ePreviousGameMode = EGameMode.None;
+    public EGameMode _eCurrentGameMode = EGameMode.Adventure;
+    public EGameMode _ePreviousGameMode = EGameMode.Adventure;
     public GameModeBase _activeGameMode = null;
 
     public int trialindex = 0;
@@ -80,7 +81,7 @@ public class GameManager : MonoBehaviour
         _eCurrentGameMode = (EGameMode)mode;
         switch (_eCurrentGameMode)
         {
-            case EGameMode.None: _activeGameMode = null; break;
+            case EGameMode.Adventure: _activeGameMode = null; break;
             case EGameMode.Trial: _activeGameMode = GetComponent<GameModeTrial>(); break;
             case EGameMode.Tutorial: _activeGameMode = GetComponent<GameModeTutorial>(); break;
             default:
@@ -112,8 +113,9 @@ public class GameManager : MonoBehaviour
             if (_eCurrentGameMode == EGameMode.Trial) { trialindex = scene.buildIndex - 4; }
             _activeGameMode.StartGame(this, HUDController._instance);
         }
-        else
+        else if (scene.buildIndex != 0)
         {
+            // The boot scene is no return to the menu: the menu scene it loads is.
             HUDController._instance.HUDContainer.gameObject.SetActive(false);
             HUDController._instance._currentHUDState = HUDController.HUDState.Menu;
             SeldeVik.BratazoHelper.UnblockBratazo();

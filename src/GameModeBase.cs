@@ -120,8 +120,9 @@ public class GameModeBase : MonoBehaviour
 
     public virtual void GameOver(bool IsWin = false)
     {
-        // Shows praise for any chain still running before the player dies.
+        // Shows praise for any chain still running before the player dies, and ends it.
         ComboScore();
+        _pickupchain = 0;
         _gamemanagerref.getPlayerController.StarDeath();
     }
 

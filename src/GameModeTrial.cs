@@ -124,6 +124,9 @@ public class GameModeTrial : GameModeBase
 						}
 					});
 				}
+				// Submit first, so that this run counts toward every trial being gold, then read stars
+				// and the high-score flag for this score.
+				GameManager._playerProfile.SubmitTrialData((int)num3, this._trialdata._id);
 				if (GameManager._playerProfile.AreTrialsGold())
 				{
 					Social.ReportProgress("ACHIEVEMENT_ID_SUPER_CHALLENGER", 100.0, delegate(bool success)
@@ -134,14 +137,17 @@ public class GameModeTrial : GameModeBase
 						}
 					});
 				}
-				// Submit first, then read stars and the high-score flag for this score.
-				GameManager._playerProfile.SubmitTrialData((int)num3, this._trialdata._id);
 				num5 = GameManager._playerProfile.GetStarsThisTry(this._trialdata._id, (int)num3);
 				bool flag = GameManager._playerProfile.IsHigherScore(this._trialdata._id, (int)num3);
 				// The HUD gets the base score (score * 10) and the time bonus (score * 10 *
 				// remaining fraction), which sum to the final score.
 				this._hudmanagerref.UpdateGameOverHUD(false, false, true, 1, num5, (int)(this._score * 10f), this._score * 10f * num, this._trialdata._id, num3, flag);
 				this._hudmanagerref.UpdateHighscore((int)num3);
+				// Without a medal the next trial stays locked, so there is no Next.
+				if (this._trialdata._numStars < 1)
+				{
+					this._hudmanagerref._NextButton.interactable = false;
+				}
 				MusicManager._instance.PlayWin();
 			}
 			// Timeout and death are checked separately, so if both hold the death branch runs last

@@ -177,6 +177,8 @@ public class HUDController : MonoBehaviour {
 		_WatchAdPrompt.SetActive(false);
 
 		_pauseMenu.SetActive(false);
+		// A round left from the pause menu is paused no more, and its music goes on.
+		if(_isPaused) { _isPaused = false; MusicManager._instance._audio.Play(); }
 
 		_GameOverMenu.SetActive(false);
 		_coinImage.SetActive(true);
@@ -1042,8 +1044,8 @@ public class HUDController : MonoBehaviour {
 	private IEnumerator EnableControls(WaitForSeconds stuntime)
 	{
 		yield return stuntime;
-		// Controls stay off if the player entered the launch sequence during the stun.
-		if(GameManager._instance.getPlayerController.GetSetState != StarController.EStarState.LaunchSequence)
+		// Controls stay off if the player entered the launch sequence or died during the stun.
+		if(GameManager._instance.getPlayerController.GetSetState != StarController.EStarState.LaunchSequence && GameManager._instance.getPlayerController.GetSetState != StarController.EStarState.Death)
 		{
 			EnableControls();
 		}	

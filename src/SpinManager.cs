@@ -7,8 +7,6 @@ public class SpinManager : MonoBehaviour
 {
     public static SpinManager _instance;
 
-    private int _numberOfFreeSpins = 0;
-
     void Awake()
     {
         if (_instance == null)
@@ -24,11 +22,11 @@ public class SpinManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A watched ad earns one free spin (prize "1").
+    /// A watched ad earns one free spin (prize "1"); the ad has already counted it in the saved
+    /// _starData[19], the number of spins reported.
     /// </summary>
     public void ADSpin()
     {
-        _numberOfFreeSpins++;
-        SeldeVik.BratazoHelper.Spin("1", _numberOfFreeSpins.ToString());
+        SeldeVik.BratazoHelper.Spin("1", GameManager._playerProfile.GetSetPlayerData._starData[19].ToString());
     }
 }

@@ -41,10 +41,14 @@ public class StarController : MonoBehaviour
     // Below this speed a charged flight is over.
     private float _slowSpeed = 2f;
 
+    /// <summary>
+    /// The controls stay off while the star waits on its launcher; its launch turns them on.
+    /// </summary>
     void Awake()
     {
         _rb = GetComponent<Rigidbody>();
         _transform = GetComponent<Transform>();
+        HUDController._instance.DisableControls();
     }
 
     void Update()
@@ -59,6 +63,9 @@ public class StarController : MonoBehaviour
 
     void FixedUpdate()
     {
+        // A dead star stays where it died, whatever pushed it as it died.
+        if (_currentState == EStarState.Death) { _rb.velocity = Vector3.zero; return; }
+
         if (_currentState == EStarState.LaunchSequence)
         {
             _rb.velocity = _transform.up * _launchSpeed;
@@ -108,13 +115,14 @@ public class StarController : MonoBehaviour
     }
 
     /// <summary>
-    /// Decides the shot on release; the two flags are exclusive, as the boss's damage check expects.
-    /// The impulse is applied on the next FixedUpdate, once ButtonSwipe has set _SwipeEnd.
+    /// Decides the shot on release; a super-charged shot is a charged shot too, so whatever a charged
+    /// shot bursts or breaks, it does as well. The impulse is applied on the next FixedUpdate, once
+    /// ButtonSwipe has set _SwipeEnd.
     /// </summary>
     public void OnChargeExit()
     {
         _isSuperChargedShot = Time.time > _ChargeTimer + _superChargeTime;
-        _isChargedShot = !_isSuperChargedShot && Time.time > _ChargeTimer;
+        _isChargedShot = Time.time > _ChargeTimer;
         if (_isChargedShot || _isSuperChargedShot)
         {
             GameManager._instance._activeGameMode.SetChargeShots = 1;
@@ -135,10 +143,14 @@ public class StarController : MonoBehaviour
         HUDController._instance.DisableControls(t);
     }
 
+    /// <summary>
+    /// A dead star touches nothing more.
+    /// </summary>
     public void StarDeath()
     {
         _currentState = EStarState.Death;
         _rb.velocity = Vector3.zero;
+        GetComponent<Collider>().enabled = false;
         HUDController._instance.DisableControls();
     }
 }

@@ -133,7 +133,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MoonBossLosesOneThreeOrFiveHealthPerHitThenDiesAndTheGameIsWon()
+        public void MoonBossLosesOneOrThreeHealthPerHitThenDiesAndTheGameIsWon()
         {
             var boss = Arena.Moon();
             HUDController._instance.WatchRewardedADHealth();
@@ -152,7 +152,8 @@ namespace Game.Tests
             Assert.Equal(116f, Arena.BossBar);
             TestGame.Do("press 540 900", "wait 1.1", "release 540 1400");
             Arena.Touch(boss, rest: false, below: 3f);
-            Assert.Equal(111f, Arena.BossBar);
+            // A super-charged shot is a charged shot too: the charged flag wins.
+            Assert.Equal(113f, Arena.BossBar);
             while (Arena.BossBar > 0f) Arena.Touch(boss, rest: false, below: 3f);
             Host.Frame();
             Assert.Equal(BossBehaviour.EBossState.Dying, boss._eCurrentBossState);
@@ -169,6 +170,25 @@ namespace Game.Tests
             Assert.True(boss._Explosions3.activeSelf);
             Assert.False(boss.gameObject.activeSelf);
             Assert.Equal(StarController.EStarState.Death, Arena.Player.GetComponent<StarController>().GetSetState);
+            TestGame.NoErrors();
+        }
+
+        [Fact]
+        public void ADeadStarStaysWhereItDiedAndTouchesNothingMore()
+        {
+            TestGame.Boot();
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 12");
+            var star = Arena.Player.GetComponent<StarController>();
+            // A tornado's hit ends the trial, and the tornado pushes the star as it dies.
+            Arena.Spawn("WindyCloudLOD", Arena.Player.transform.position + new Vector3(-10f, 0f, 0f));
+            for (int i = 0; i < 300 && star.GetSetState != StarController.EStarState.Death; i++) Host.Frame();
+            Assert.Equal(StarController.EStarState.Death, star.GetSetState);
+            Vector3 died = Arena.Player.transform.position;
+            Host.Advance(2f);
+            Assert.Equal(died, Arena.Player.transform.position);
+            Arena.Spawn("HappyCloudLOD", died);
+            Host.Advance(0.5f);
+            Assert.Equal(0, Arena.Mode.getnumpickups);
             TestGame.NoErrors();
         }
 

@@ -15,7 +15,7 @@ namespace Game.Tests
         {
             TestGame.Boot();
             // Launched, the star comes to rest; pickups are scored around it.
-            TestGame.Do("click trial 0", "tap", "wait 12");
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 12");
             var mode = GameManager._instance._activeGameMode;
             Vector3 at = GameManager._instance.getPlayer.transform.position;
             void Pick(float x) => mode.IncrementScore(1, at + new Vector3(x, 0f, 0f), true);

@@ -14,7 +14,7 @@ namespace Game.Tests
     public class PlayTests
     {
         /// <summary>Trial 0 won: a charged swipe up through the twelve pickups to the gate.</summary>
-        public static readonly string[] Win = { "click trial 0", "tap", "wait 1.5", "press 540 900", "wait 0.3", "release 540 1300", "wait 6" };
+        public static readonly string[] Win = { "open TrialMenu1", "click trial 0", "tap", "wait 1.5", "press 540 900", "wait 0.3", "release 540 1300", "wait 6" };
 
         private static Language L => LanguageManager._currLanguage;
         private static GameManager Gm => GameManager._instance;
@@ -50,7 +50,7 @@ namespace Game.Tests
             Assert.Equal(L.NewHighscore, Text("GameOverMenu/Newhighscore"));
             Assert.Contains(("ACHIEVEMENT_ID_ROOKIE_CHALLENGER", 100.0), Social.ReportedProgress);
             Assert.Equal(new[] { "finished" }, Events("gameFinished"));
-            Assert.Equal("Win", MusicManager._instance._audio.Played.Single().name);
+            Assert.Equal(new[] { "Music", "Win" }, MusicManager._instance._audio.Played.Select(c => c.name));
             TestGame.NoErrors();
         }
 
@@ -58,7 +58,7 @@ namespace Game.Tests
         public void TrialTimeoutShowsOutOfTimeDisablesNextAndCountsADeath()
         {
             TestGame.Boot();
-            TestGame.Do("click trial 0", "tap", "wait 24");
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 24");
             Assert.Equal("7", Text("Time/Text"));
             TestGame.Do("wait 12");
 
@@ -68,14 +68,14 @@ namespace Game.Tests
             Assert.Null(Scenes.Find("next"));
             Assert.Equal(1, typeof(ADManager).GetField("_deaths", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ADManager._instance));
             Assert.Equal(new[] { "timeout" }, Events("gameFinished"));
-            Assert.Equal("Lose", MusicManager._instance._audio.Played.Single().name);
+            Assert.Equal(new[] { "Music", "Lose" }, MusicManager._instance._audio.Played.Select(c => c.name));
         }
 
         [Fact]
         public void TrialDeathOneHitShowsTheDestroyedPanel()
         {
             TestGame.Boot();
-            TestGame.Do("click trial 0", "tap", "wait 12", "press 540 960", "release 240 960", "wait 5");
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 12", "press 540 960", "release 240 960", "wait 5");
 
             Assert.Equal(0, Hud.GetSetHealthIndex);
             Assert.Equal(StarController.EStarState.Death, Star.GetSetState);
@@ -110,7 +110,7 @@ namespace Game.Tests
 
             TestGame.Do("tap", "wait 36", "click menu", "wait 0.1");
             Assert.Equal(Scenes.MainMenu, Host.ActiveScene);
-            Assert.Equal(GameManager.EGameMode.None, Gm._eCurrentGameMode);
+            Assert.Equal(GameManager.EGameMode.Adventure, Gm._eCurrentGameMode);
             Assert.True(GameObject.Find("TrialMenu1").GetComponent<Menu>().IsOpen);
             Assert.Equal(MenuScene.TrialBronze, GameObject.Find("Trial1").GetComponent<Image>().sprite);
             TestGame.NoErrors();
@@ -170,17 +170,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EscapePausesOnlyOnceTheTutorialIsComplete()
+        public void EscapePausesTheGameAndItsMusicOnlyOnceTheTutorialIsComplete()
         {
             TestGame.Boot();
-            TestGame.Do("click trial 0", "tap", "wait 1.5", "key Escape");
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 1.5", "key Escape");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(Shown("PauseMenu"));
 
             // What the tutorial's end sets.
             GameManager._playerProfile.GetSetPlayerData.tutorialcomplete = 1;
             var audio = MusicManager._instance._audio;
-            audio.Play();
+            Assert.True(audio.isPlaying);
             TestGame.Do("key Escape");
             Vector3 at = Star.transform.position;
             TestGame.Do("wait 2");
@@ -194,13 +194,54 @@ namespace Game.Tests
             Assert.False(Shown("PauseMenu"));
             Assert.True(audio.isPlaying);
             Assert.NotEqual(at, Star.transform.position);
+
+            // Left through the pause menu, the next game is not paused: one Escape pauses it.
+            TestGame.Do("key Escape", "click restart", "tap", "wait 1.5");
+            Assert.True(audio.isPlaying);
+            TestGame.Do("key Escape");
+            Assert.True(Shown("PauseMenu"));
+        }
+
+        /// <summary>Boots on a save whose trials are set as given.</summary>
+        private static void SavedTrials(System.Action<TrialData[]> set)
+        {
+            string dir = TestGame.Boot();
+            set(GameManager._playerProfile._trials);
+            GameManager._playerProfile.LocalSave();
+            TestGame.Boot(dir);
+        }
+
+        [Fact]
+        public void NextIsOfferedOnlyWhereTheNextTrialIsOpenAndTheLastGoldBringsSuperChallenger()
+        {
+            // Trial 6 was tried for 240 with no medal (bronze is 250): a win for 229 earns none.
+            SavedTrials(t => { t[5]._isLocked = 0; t[5]._highestscore = 240; });
+            TestGame.Do("open TrialMenu1", "click trial 5", "tap", "wait 1.5", "press 540 900", "wait 0.3", "release 540 1300", "wait 6");
+            Assert.Equal(L.TotalPoints + "229", Text("GameOverMenu/Total"));
+            Assert.Equal(0, GameManager._playerProfile.GetTrial(5)._numStars);
+            Assert.Null(Scenes.Find("next"));
+
+            // Every trial gold but the first, whose saved gold target is 200: this win makes them all gold.
+            SavedTrials(t => { foreach (var x in t) { x._isLocked = 0; x._numStars = 3; } t[0]._numStars = 1; t[0]._score3 = 200; });
+            TestGame.Do(Win);
+            Assert.True(GameManager._playerProfile.AreTrialsGold());
+            Assert.Contains(("ACHIEVEMENT_ID_SUPER_CHALLENGER", 100.0), Social.ReportedProgress);
+            Assert.NotNull(Scenes.Find("next"));
+            TestGame.NoErrors();
         }
 
         [Fact]
         public void ControlsShootAlongTheSwipeSteerStunAndDie()
         {
             TestGame.Boot();
-            TestGame.Do("click trial 0", "tap", "wait 12");
+            // No swipe or steering while the star waits on its launcher or flies its launch.
+            TestGame.Do("open TrialMenu1", "click trial 0");
+            Assert.NotNull(Session.Do("press 540 960"));
+            Assert.NotNull(Session.Do("steer 1"));
+            TestGame.Do("tap", "wait 0.5");
+            Assert.False(Swipe);
+            TestGame.Do("wait 11.5");
+            Assert.True(Swipe);
             Vector3 Shot(float hold, string release)
             {
                 TestGame.Do("press 540 960");
@@ -229,7 +270,7 @@ namespace Game.Tests
 
             // The white cloud pushes back and stuns; the grumpy cloud's hit kills.
             TestGame.Boot();
-            TestGame.Do("click trial 0", "tap", "wait 12", "press 540 960", "release 840 960", "wait 1.5");
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 12", "press 540 960", "release 840 960", "wait 1.5");
             Assert.False(Swipe);
             Assert.True(Velocity.x < -10f);
             TestGame.Do("wait 1.2");

@@ -129,20 +129,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AdSpinAddsAFreeSpinSavesAndRestartsTheCooldown()
+        public void AdSpinWaitsForTheCooldownAddsASavedFreeSpinAndStartsTheCooldownAgain()
         {
             string dir = TestGame.Boot();
-            TestGame.Do("open MainMenu", "click adspin");
+            GameManager._playerProfile.GetSetPlayerData._starData[19] = 4;
+            GameManager._playerProfile.LocalSave();
+            TestGame.Boot(dir);
+            TestGame.Do("click adspin");
+            Assert.Null(Advertisement.LastPlacementShown);
 
+            TestGame.Do("wait 300.5", "click adspin");
             Assert.Equal("rewardedVideo", Advertisement.LastPlacementShown);
-            Assert.Equal(1, GameManager._playerProfile.GetSetPlayerData._starData[19]);
+            Assert.Equal(5, GameManager._playerProfile.GetSetPlayerData._starData[19]);
             var saved = JsonUtility.FromJson<PlayerProfile>(File.ReadAllText(Path.Combine(dir, "profile.json")));
-            Assert.Equal(1, saved._playerData._starData[19]);
+            Assert.Equal(5, saved._playerData._starData[19]);
             var spin = Sent("spin").Single();
-            Assert.Equal(("freespin", "1"), (spin["prize"], spin["numspins"]));
+            Assert.Equal(("freespin", "5"), (spin["prize"], spin["numspins"]));
             Assert.Equal("Finished", Sent("videoFinished").Single()["status"]);
             Assert.Equal(300, ADManager._instance.GetTimeTillAD());
-            Assert.False(ADManager._instance.IsADWatchable());
+            TestGame.Do("click adspin");
+            Assert.Single(Sent("videoStarted"));
             TestGame.NoErrors();
         }
 
@@ -153,7 +159,7 @@ namespace Game.Tests
             foreach (var result in new[] { ShowResult.Skipped, ShowResult.Failed })
             {
                 Advertisement.ResultToReport = result;
-                TestGame.Do("open MainMenu", "click adspin");
+                TestGame.Do("wait 300.5", "click adspin");
                 Assert.Equal(result.ToString(), Sent("videoFinished").Last()["status"]);
             }
 
@@ -193,7 +199,7 @@ namespace Game.Tests
             // Campaigns are blocked in play and let through again in the menu.
             Assert.Equal(0, BratazoEngine.instance.allowedPriority);
             GameManager._playerProfile.GetSetPlayerData.tutorialcomplete = 1;
-            TestGame.Do("click trial 0");
+            TestGame.Do("open TrialMenu1", "click trial 0");
             Assert.Equal(100, BratazoEngine.instance.allowedPriority);
             TestGame.Do("key Escape", "click menu");
             Assert.Equal(0, BratazoEngine.instance.allowedPriority);
@@ -207,7 +213,7 @@ namespace Game.Tests
         public void AnalyticsEventsCarryTheirKeys()
         {
             TestGame.Boot();
-            TestGame.Do("click trial 0");
+            TestGame.Do("open TrialMenu1", "click trial 0");
             Level.Pickup("KEntity", new Vector3(0f, 52f, 0f));
             WinTrial();
             TestGame.Do("click menu", "wait 0.1", "open MainMenu", "click tutorial", "tap", "wait 2");
@@ -237,7 +243,7 @@ namespace Game.Tests
             var data = GameManager._playerProfile.GetSetPlayerData;
             data.numpickups = 99999 - TrialScene.Pickups;
             data.enemieskilled = 1000;
-            TestGame.Do("click trial 0");
+            TestGame.Do("open TrialMenu1", "click trial 0");
             WinTrial();
 
             Assert.Equal(new[] { "ACHIEVEMENT_ID_ROOKIE_CHALLENGER", "ACHIEVEMENT_ID_DESTROYER" }, Social.ReportedProgress.Select(p => p.id));

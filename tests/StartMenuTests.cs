@@ -31,7 +31,10 @@ namespace Game.Tests
             var kinds = BratazoEngine.instance.events.Select(e => (string)e.dict["kind"]).ToList();
             Assert.Contains("appActivated", kinds);
             Assert.Contains("menuLoaded", kinds);
+            // A new start shows the main menu, and the menu is announced once.
+            Assert.Equal("MainMenu", OpenMenu.name);
             Assert.True(OpenMenu.IsOpen);
+            Assert.Single(kinds, "menuLoaded");
             TestGame.NoErrors();
         }
 
@@ -72,14 +75,15 @@ namespace Game.Tests
         {
             TestGame.Boot();
             var trials = GameObject.Find("TrialMenu1").GetComponent<CanvasGroup>();
-            Assert.True(trials.interactable && trials.blocksRaycasts);
-
-            TestGame.Do("open MainMenu");
-
-            Assert.False(GameObject.Find("TrialMenu1").GetComponent<Menu>().IsOpen);
             Assert.False(trials.interactable || trials.blocksRaycasts);
-            Assert.True(GameObject.Find("MainMenu").GetComponent<CanvasGroup>().interactable);
             Assert.NotNull(Session.Do("click trial 0"));
+
+            TestGame.Do("open TrialMenu1");
+
+            Assert.False(GameObject.Find("MainMenu").GetComponent<Menu>().IsOpen);
+            Assert.True(trials.interactable && trials.blocksRaycasts);
+            Assert.False(GameObject.Find("MainMenu").GetComponent<CanvasGroup>().interactable);
+            Assert.NotNull(Session.Do("click tutorial"));
             Assert.NotNull(Session.Do("open NoSuchMenu"));
         }
 

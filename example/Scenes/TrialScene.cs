@@ -7,13 +7,14 @@ namespace Example
     /// profile). The launch flies the star up the column x = 0 and its drift dies out at y = 30;
     /// a swipe up carries it through twelve pickups to the gate. Level with where the drift ends, a
     /// grumpy cloud waits to the left (its hit ends the trial) and a white cloud to the right (it
-    /// only pushes and stuns).
+    /// only pushes and stuns). An electric wall stands right of the pickups.
     /// </summary>
     public static class TrialScene
     {
         public static readonly Vector3 Start = Vector3.zero;
         public static readonly Vector3 GatePosition = new Vector3(0f, 54f, 0f);
         public static readonly Vector3 HazardPosition = new Vector3(-16f, 30f, 0f), WhiteCloudPosition = new Vector3(14f, 30f, 0f);
+        public static readonly Vector3 WallPosition = new Vector3(8f, 44f, 0f);
         public const int Pickups = 12;
 
         public static void Build(int trial)
@@ -25,6 +26,7 @@ namespace Example
             Level.Gate(GatePosition);
             Cloud("GrumpyCloud", HazardPosition, 1);
             Cloud("WhiteCloud", WhiteCloudPosition, 0);
+            Object.Instantiate(Resources.Load("ElectricWallPF"), WallPosition, Quaternion.identity);
         }
 
         /// <summary>A grumpy cloud: a charged shot destroys it; any other touch pushes the star back, stuns it and does the damage.</summary>

@@ -92,6 +92,8 @@ namespace UnityEngine
                 if (!mb._awoken) { mb._awoken = true; Send(mb, "Awake"); }
                 if (mb._enabled && !mb._onEnableCalled && go.activeInHierarchy) { mb._onEnableCalled = true; Send(mb, "OnEnable"); }
             }
+            foreach (var a in go._components.OfType<AudioSource>())
+                if (!a._awoken && go.activeInHierarchy) { a._awoken = true; if (a.playOnAwake && a.clip != null) a.Play(); }
             if (!children) return;
             foreach (var t in go.transform._children.ToArray())
                 if (t.gameObject.activeInHierarchy) Wake(t.gameObject, true);

@@ -60,6 +60,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        /// <summary>On, as in Unity: the clip plays once the object first wakes.</summary>
+        public bool playOnAwake = true;
+        [NonSerialized] internal bool _awoken;
         public bool isPlaying { get; private set; }
 
         /// <summary>Every clip this source played, in order, for the host and tests.</summary>
