@@ -169,11 +169,12 @@ namespace Example
               .Append("\nobjective: ").Append(T(Hud, "Objective")).Append("\ncombo: ").Append(T(Hud, "ComboText"))
               .Append("\nplayer: ").Append(player != null ? Player(player) : "none");
             if (Hud.Find("RoomComplete").gameObject.activeInHierarchy) sb.Append("\nroom complete");
+            if (Hud.Find("WatchAD").gameObject.activeInHierarchy) sb.Append("\nwatch an ad for health: offered");
             if (Hud.Find("BossHealthBar").gameObject.activeInHierarchy) sb.Append("\nboss health bar: ").Append(Hud.Find("BossHealthBar").GetComponent<Slider>().value);
             var boss = GameObject.Find("Moon")?.GetComponent<BossBehaviour>();
             if (boss != null)
                 sb.Append(", the moon: ").Append(boss._eCurrentBossState).Append(" at ").Append(XY(boss.transform.position));
-            foreach (var n in new[] { "WaveNum", "ArcadeEndText" })
+            foreach (var n in new[] { "Waves", "WaveNum", "ArcadeEndText" })
                 if (T(Hud, n).Length > 0) sb.Append("\n").Append(n).Append(": ").Append(T(Hud, n));
             var over = Hud.Find("GameOverMenu");
             if (over.gameObject.activeInHierarchy)

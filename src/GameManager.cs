@@ -72,8 +72,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes the mode's component on this object the active one: GameModeTrial, GameModeTutorial,
-    /// the plain GameModeBase for the modes without a class of their own, none for mode 0.
+    /// Makes the mode's component on this object the active one, none for mode 0.
     /// </summary>
     public void SetGameMode(int mode)
     {
@@ -84,12 +83,9 @@ public class GameManager : MonoBehaviour
             case EGameMode.Adventure: _activeGameMode = null; break;
             case EGameMode.Trial: _activeGameMode = GetComponent<GameModeTrial>(); break;
             case EGameMode.Tutorial: _activeGameMode = GetComponent<GameModeTutorial>(); break;
-            default:
-                foreach (GameModeBase gamemode in GetComponents<GameModeBase>())
-                {
-                    if (gamemode.GetType() == typeof(GameModeBase)) { _activeGameMode = gamemode; }
-                }
-                break;
+            case EGameMode.Star: _activeGameMode = GetComponent<GameModeStar>(); break;
+            case EGameMode.Moon: _activeGameMode = GetComponent<GameModeMoon>(); break;
+            case EGameMode.Survival: _activeGameMode = GetComponent<GameModeSurvival>(); break;
         }
     }
 

@@ -357,6 +357,52 @@ public class GameModeBase : MonoBehaviour
     }
 
     // ---------------------------------------------------------------------------
+    /// <summary>
+    /// Shows the time left from the launch until the run is over, and ends the run once it is up.
+    /// </summary>
+    protected void UpdateTimer()
+    {
+        if (!_bIsGameOver)
+        {
+            _timeLeft = _endTime - Time.time;
+            _hudmanagerref.UpdateTimerHUD(_timeLeft, _timeLeft / _timeAllowed);
+        }
+        if (Time.time > _endTime)
+        {
+            _hudmanagerref.UpdateTimerHUD(0f, 0f);
+            GameOver(false);
+        }
+    }
+
+    /// <summary>
+    /// Fills the results of a run lost to damage or else to the timer with the mode's gametype,
+    /// plays the lose music and leaves Restart and Menu; returns the outcome for the analytics.
+    /// </summary>
+    protected string Lost(int gametype, float waves = 0f, float newwaverecord = 0f, float total = 0f, bool higherscore = false)
+    {
+        bool died = _Health <= 0;
+        _hudmanagerref.UpdateGameOverHUD(!died, died, false, gametype, 0, 0, waves, newwaverecord, total, higherscore);
+        // The setter counts one death toward the next interstitial.
+        ADManager._instance.bDeathsExceeded = true;
+        MusicManager._instance.PlayLose();
+        _hudmanagerref._NextButton.interactable = false;
+        return died ? "died" : "timeout";
+    }
+
+    /// <summary>
+    /// Adds the run's pickups and kills to the profile, saves it and shows the results.
+    /// </summary>
+    protected void EndRun()
+    {
+        _playerProf.numpickups += _numpickups;
+        _playerProf.enemieskilled += _enemieskilled;
+        GameManager._playerProfile.LocalSave();
+        _hudmanagerref.DisplayGameOver();
+        _bSlowMo = true;
+        _bIsGameOver = true;
+    }
+
+    // ---------------------------------------------------------------------------
     public void Slowtime()
     {
         if (_bSlowMo) { Time.timeScale = 0.25f; }

@@ -20,25 +20,24 @@ namespace Game.Tests
         /// <summary>The swipe button and the steering buttons: off while the star is stunned.</summary>
         public static bool Controls => Hud.Find("HoldButton").gameObject.activeSelf && Hud.Find("LeftButton").GetComponent<Button>().enabled;
 
-        /// <summary>Starts world 0, launches the star, parks it at the spot and gives it full health (the health ad).</summary>
+        /// <summary>Starts world 0, launches the star and parks it at the spot.</summary>
         public static void Star()
         {
             TestGame.Boot();
             TestGame.Do("open StarMenu", "click world 0", "tap", "wait 1.1");
             Park(Spot);
-            HUDController._instance.WatchRewardedADHealth();
             Host.Advance(1f);
             Assert.Equal(8, Health);
         }
 
         /// <summary>Boots on a saved profile with the three worlds completed and survival unlocked.</summary>
-        public static void Unlocked()
+        public static string Unlocked()
         {
             string dir = TestGame.Boot();
             GameManager._playerProfile.GetSetPlayerData.worldscompleted = 3;
             GameManager._playerProfile.GetSetPlayerData.survivalunlocked = 1;
             GameManager._playerProfile.LocalSave();
-            TestGame.Boot(dir);
+            return TestGame.Boot(dir);
         }
 
         /// <summary>The moon, its boss idle until the star moves.</summary>
@@ -98,7 +97,6 @@ namespace Game.Tests
             Assert.Equal(BossBehaviour.EBossState.Idle, boss._eCurrentBossState);
 
             // The launch wakes it: it chases the star and, on touching it, hurts it and sends out a hunter.
-            HUDController._instance.WatchRewardedADHealth();
             TestGame.Do("tap");
             Assert.Equal(BossBehaviour.EBossState.Chase, boss._eCurrentBossState);
             for (int i = 0; i < 180 && boss._eCurrentBossState == BossBehaviour.EBossState.Chase; i++) Host.Frame();
@@ -124,9 +122,9 @@ namespace Game.Tests
                 BossBehaviour.EBossState.Cruise, BossBehaviour.EBossState.Beam }, seen);
             Assert.True(boss._Beams.activeSelf && boss._Beamer.activeSelf);
 
-            HUDController._instance.WatchRewardedADHealth();
+            int health = Arena.Health;
             Arena.Touch(boss._Beams.transform.GetChild(0));
-            Assert.Equal(7, Arena.Health);
+            Assert.Equal(health - 1, Arena.Health);
             Assert.False(Arena.Controls);
             Assert.True(Arena.Player.GetComponent<Rigidbody>().velocity.magnitude > 5f);
             TestGame.NoErrors();
@@ -136,7 +134,6 @@ namespace Game.Tests
         public void MoonBossLosesOneOrThreeHealthPerHitThenDiesAndTheGameIsWon()
         {
             var boss = Arena.Moon();
-            HUDController._instance.WatchRewardedADHealth();
             Arena.Touch(boss, below: 3f);
             Assert.Equal(119f, Arena.BossBar);
             Assert.Equal("MoonHit (Instance)", boss._MoonMesh.GetComponent<Renderer>().material.name);
@@ -162,12 +159,13 @@ namespace Game.Tests
 
             // The moon shrinks away in 14.4 s (MoveTowards steps the scale vector 0.12 a second), then
             // the explosions go off a second apart.
-            HUDController._instance.WatchRewardedADHealth();
             Host.Advance(16f);
             Assert.True(boss._Explosions1.activeSelf && boss._Explosions2.activeSelf && !boss._Explosions3.activeSelf);
             Assert.True(boss.gameObject.activeSelf);
             Host.Advance(2f);
             Assert.True(boss._Explosions3.activeSelf);
+            // Dead, it wins the game, whose slow motion stretches its last 0.3 s.
+            Host.Advance(1.5f);
             Assert.False(boss.gameObject.activeSelf);
             Assert.Equal(StarController.EStarState.Death, Arena.Player.GetComponent<StarController>().GetSetState);
             TestGame.NoErrors();
@@ -266,18 +264,17 @@ namespace Game.Tests
             Arena.Touch(sun);
             Assert.Equal("30", Arena.Score);
 
-            // The teleporter is a gate by its name: no score where it stands (Star mode counts no gates).
-            var teleporter = Arena.Near<PickupBehaviour>(Arena.Spawn("TeleportPointPF", Arena.Spot + new Vector3(0f, 3f, 0f)));
-            Arena.Touch(teleporter);
-            Assert.Equal("30", Arena.Score);
-            Host.Advance(0.5f);
-            Assert.False(teleporter.transform.parent.gameObject.activeSelf);
-
             var bratazo = Arena.Near<PickupBehaviour>(Arena.Spawn("BratazoEntityLOD", Arena.Spot + new Vector3(0f, -3f, 0f)));
             Assert.Equal("KEntity", bratazo.name);
             Arena.Touch(bratazo);
             Assert.Equal(1, Arena.Mode.getbratazos);
             Assert.Equal("80", Arena.Score);
+
+            // The teleporter is a gate by its name: no score where it stands; in Star mode it wins the world.
+            var teleporter = Arena.Near<PickupBehaviour>(Arena.Spawn("TeleportPointPF", Arena.Spot + new Vector3(0f, 3f, 0f)));
+            Arena.Touch(teleporter);
+            Assert.Equal("80", Arena.Score);
+            Assert.True(Arena.Mode.GetGameOverState);
             TestGame.NoErrors();
         }
 
@@ -293,7 +290,7 @@ namespace Game.Tests
             Assert.False(eagle.GetComponent<Collider>().enabled);
             Host.Advance(0.3f);
             Assert.Contains(room.GetOpenList, c => c._GridPos == entity.transform.position);
-            Assert.Equal("", Arena.Score);
+            Assert.Equal("0", Arena.Score);
 
             Arena.Park(entity.transform.position);
             Host.Advance(1f);

@@ -214,10 +214,19 @@ namespace Game.Tests
         [Fact]
         public void NextIsOfferedOnlyWhereTheNextTrialIsOpenAndTheLastGoldBringsSuperChallenger()
         {
-            // Trial 6 was tried for 240 with no medal (bronze is 250): a win for 229 earns none.
-            SavedTrials(t => { t[5]._isLocked = 0; t[5]._highestscore = 240; });
-            TestGame.Do("open TrialMenu1", "click trial 5", "tap", "wait 1.5", "press 540 900", "wait 0.3", "release 540 1300", "wait 6");
+            // Trial 6, open but never won: a win for 229 is a new highscore without a medal (bronze is 250).
+            SavedTrials(t => t[5]._isLocked = 0);
+            string[] win = { "tap", "wait 1.5", "press 540 900", "wait 0.3", "release 540 1300", "wait 6" };
+            TestGame.Do("open TrialMenu1", "click trial 5");
+            TestGame.Do(win);
             Assert.Equal(L.TotalPoints + "229", Text("GameOverMenu/Total"));
+            Assert.StartsWith(L.MorePointMedal, Text("GameOverMenu/Breakdown"));
+            Assert.Equal(L.NewHighscore, Text("GameOverMenu/Newhighscore"));
+            Assert.Null(Scenes.Find("next"));
+            // Won again for no more: still no medal, so still no Next.
+            TestGame.Do("click restart");
+            TestGame.Do(win);
+            Assert.Equal(string.Empty, Text("GameOverMenu/Newhighscore"));
             Assert.Equal(0, GameManager._playerProfile.GetTrial(5)._numStars);
             Assert.Null(Scenes.Find("next"));
 
@@ -283,7 +292,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HudShowsHealthTimerGatesCombosBannersResultsAndTheLeaderboard()
+        public void HudShowsHealthTimerGatesCombosAndTheLeaderboard()
         {
             TestGame.Boot();
             TestGame.Do(Win);
@@ -325,44 +334,6 @@ namespace Game.Tests
             }
             Chain(9);
             Assert.Equal(L.IMPOSSIBLE + 80, Text("ComboText"));
-
-            Hud.PlayWaveInfo(3);
-            Hud.StartCoroutine(Hud.EndCountdown(new WaitForSeconds(1f)));
-            Hud.RoomComplete();
-            Assert.Equal(L.Wave + "3! \n" + L.Health, Text("WaveNum"));
-            Assert.Equal("5", Text("ArcadeEndText"));
-            Assert.True(Shown("RoomComplete"));
-            TestGame.Do("wait 1.1");
-            Assert.Equal("4", Text("ArcadeEndText"));
-            Assert.False(Shown("RoomComplete"));
-            TestGame.Do("wait 4");
-            Assert.Equal(L.Go, Text("ArcadeEndText"));
-            Assert.False(Shown("WaveNum"));
-            TestGame.Do("wait 1");
-            Assert.False(Shown("ArcadeEndText"));
-
-            // gametype: 0 world, 1 trial, 2 finale, 3 survival (timebonus holds the waves).
-            Hud.UpdateGameOverHUD(false, false, true, 0, 0, 100, 5f, 3f, 108f, true);
-            Assert.Equal(L.WorldComplete, Text("GameOverMenu/GameOverMessage"));
-            Assert.Equal(L.points + "100\n" + L.HealthBonus + "3\n" + L.TimeBonus + "5", Text("GameOverMenu/Breakdown"));
-            Assert.Equal(L.NewHighscore, Text("GameOverMenu/Newhighscore"));
-            Hud.UpdateGameOverHUD(false, false, true, 1, 0, 50, 10f, 0f, 60f, true);
-            Assert.StartsWith(L.MorePointMedal, Text("GameOverMenu/Breakdown"));
-            Assert.False(Hud._NextButton.interactable);
-            Hud.UpdateGameOverHUD(false, false, true, 2, 0, 0, 0f, 0f, 0f, false);
-            Assert.Equal(L.congrats + "\n" + L.FinaleComplete, Text("GameOverMenu/GameOverMessage"));
-            Assert.Equal("\n\n\n200", Hud._currency.text);
-            Hud.UpdateGameOverHUD(false, false, true, 3, 7, 0, 30f, 1f, 500f, false);
-            Assert.Equal(L.congrats + "\n" + L.SurvivalComplete, Text("GameOverMenu/GameOverMessage"));
-            Assert.Equal(L.AllWavesSurvived + 30 + L.Waves, Text("GameOverMenu/Breakdown"));
-            Assert.Equal(L.NewWaveRecord, Text("GameOverMenu/Newhighwave"));
-            Hud.UpdateGameOverHUD(true, false, false, 3, 0, 0, 1f, 0f, 40f, false);
-            Assert.Equal(L.OutOfTime, Text("GameOverMenu/GameOverMessage"));
-            Assert.Equal(L.WaveFirstFailed, Text("GameOverMenu/Breakdown"));
-            Hud.UpdateGameOverHUD(false, true, false, 3, 4, 0, 6f, 0f, 90f, true);
-            Assert.Equal(L.Destroyed, Text("GameOverMenu/GameOverMessage"));
-            Assert.Equal(L.WavesSurvived + 6 + L.Waves, Text("GameOverMenu/Breakdown"));
-            Assert.Equal(L.NewHighscore, Text("GameOverMenu/Newhighscore"));
             TestGame.NoErrors();
         }
     }

@@ -76,22 +76,29 @@ namespace Game.Tests
             Assert.Empty(Sent("videoFinished"));
         }
 
-        /// <summary>A survival round on the first trial's layout: the mode with the rewarded health ad.</summary>
+        /// <summary>Touches of a grumpy cloud beside the star until its health is down to that.</summary>
+        private static void HurtTo(int health)
+        {
+            var cloud = Arena.Around<GrumpyCloudBehaviour>().FirstOrDefault()
+                ?? Arena.Near<GrumpyCloudBehaviour>(Arena.Spawn("GrumpyCloudLOD", Arena.Spot + new Vector3(3f, 0f, 0f)));
+            while (HUDController._instance.GetSetHealthIndex > health) { Arena.Touch(cloud); Host.Advance(1.2f); }
+        }
+
+        /// <summary>A survival run, the star down to its last health: the mode offers the health ad.</summary>
         private static GameManager Survival()
         {
-            var gm = GameManager._instance;
-            gm.SetGameMode((int)GameManager.EGameMode.Survival);
-            gm.LoadLevel(Scenes.FirstTrial);
-            Host.Frame();
-            // No script of the first commit offers the button; a mode would, as here.
-            HUDController._instance.EnableWatchADButton();
-            return gm;
+            Arena.Unlocked();
+            TestGame.Do("open SurvivalMenu", "click survival");
+            Assert.Null(Scenes.Find("watchad"));
+            TestGame.Do("tap", "wait 1.1");
+            Arena.Park(Arena.Spot);
+            HurtTo(1);
+            return GameManager._instance;
         }
 
         [Fact]
         public void AWatchedAdFillsTheHealthOnceARound()
         {
-            TestGame.Boot();
             var gm = Survival();
             TestGame.Do("click watchad");
             Assert.Equal(0f, Time.timeScale);
@@ -101,10 +108,8 @@ namespace Game.Tests
             Assert.Equal(8, HUDController._instance.GetSetHealthIndex);
             var finished = Sent("videoFinished").Single();
             Assert.Equal(("Finished", "Rewarded_MaxHealth_SurvivalMode"), (finished["status"], finished["reason"]));
-            gm._activeGameMode.OnDamage(3);
-            Assert.Equal(5, HUDController._instance.GetSetHealthIndex);
-            Assert.Equal(StarController.EStarState.Idle, gm.getPlayerController.GetSetState);
-            HUDController._instance.EnableWatchADButton();
+            HurtTo(1);
+            Assert.Equal(StarController.EStarState.Launched, gm.getPlayerController.GetSetState);
             Assert.NotNull(Session.Do("click watchad"));
 
             Survival();
@@ -117,13 +122,12 @@ namespace Game.Tests
         {
             foreach (var result in new[] { ShowResult.Skipped, ShowResult.Failed })
             {
-                TestGame.Boot();
-                Advertisement.ResultToReport = result;
                 var gm = Survival();
+                Advertisement.ResultToReport = result;
                 TestGame.Do("click watchad", "click yes");
 
                 Assert.Equal(result.ToString(), Sent("videoFinished").Single()["status"]);
-                gm._activeGameMode.OnDamage(3);
+                HurtTo(0);
                 Assert.Equal(StarController.EStarState.Death, gm.getPlayerController.GetSetState);
             }
         }

@@ -10,8 +10,12 @@ namespace Example
         {
             // ADManager and BratazoManager keep no object of their own across scenes: they ride on the
             // GameManager's, which is kept.
-            Make.Go("GameManager", null, typeof(GameManager), typeof(GameModeTrial), typeof(GameModeTutorial), typeof(GameModeBase),
-                typeof(ADManager), typeof(BratazoManager));
+            var gm = Make.Go("GameManager", null, typeof(GameManager), typeof(GameModeTrial), typeof(GameModeTutorial),
+                typeof(GameModeStar), typeof(GameModeMoon), typeof(GameModeSurvival), typeof(ADManager), typeof(BratazoManager));
+            // Each mode's time allowed, as the inspector sets it: a world, the finale, a survival wave.
+            Prefabs.Set(gm.GetComponent<GameModeStar>(), "_timeAllowed", 180f);
+            Prefabs.Set(gm.GetComponent<GameModeMoon>(), "_timeAllowed", 300f);
+            Prefabs.Set(gm.GetComponent<GameModeSurvival>(), "_timeAllowed", 120f);
             BuildHud();
             Make.Go("LanguageManager", null, typeof(LanguageManager));
             var music = Make.Go("MusicManager", null, typeof(AudioSource), typeof(MusicManager)).GetComponent<MusicManager>();
@@ -115,11 +119,16 @@ namespace Example
             hud.DebugLogger = Make.Text("DebugLogger", c);
         }
 
-        /// <summary>The results panel's Next: the next trial, or the next world in Star mode.</summary>
+        /// <summary>The results panel's Next: the next trial, or in Star mode the next world, chosen
+        /// here as the menu's world buttons choose theirs.</summary>
         private static void Next()
         {
             var gm = GameManager._instance;
-            if (gm._eCurrentGameMode == GameManager.EGameMode.Star) gm._activeGameMode.NextWorld();
+            if (gm._eCurrentGameMode == GameManager.EGameMode.Star)
+            {
+                gm.worldindex++;
+                gm._activeGameMode.NextWorld();
+            }
             else gm._activeGameMode.NextTrial();
         }
 

@@ -3,14 +3,14 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Scene 41: the moon. The boss hangs above the launcher with its beams (off until the beam
-    /// phase), its warning and, beside it, three explosions for its end; hunters come out at three
-    /// spawn points around it; four breakable rocks float about the arena.
+    /// Scene 41: the moon. The boss hangs 30 above the launcher, clear of the launch, with its beams
+    /// (off until the beam phase), its warning and, beside it, three explosions for its end; hunters
+    /// come out at three spawn points around it; four breakable rocks float about the arena.
     /// </summary>
     public static class MoonScene
     {
         public static readonly Vector3 Start = Vector3.zero;
-        public static readonly Vector3 BossPosition = new Vector3(0f, 18f, 0f);
+        public static readonly Vector3 BossPosition = new Vector3(0f, 30f, 0f);
 
         public static void Build()
         {

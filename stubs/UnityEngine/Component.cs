@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => _gameObject.tag == t;
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
     }
