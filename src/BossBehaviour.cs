@@ -389,8 +389,8 @@ public class BossBehaviour : MonoBehaviour
                 _ren.material = _moonhitmat;
                 StartCoroutine(ChangeHitMat(new WaitForSeconds(0.35f)));
 
-                // A charged shot costs 3 health, a super-charged shot 5, anything else 1. The
-                // charged flag is checked first, so it wins when both flags are set.
+                // A charged shot costs 3 health, anything else 1. The charged flag is checked
+                // first, so it wins when both flags are set, as on a super-charged shot.
                 if (GameManager._instance.getPlayerController._isChargedShot)
                 {
                     _health -= 3;

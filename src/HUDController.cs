@@ -653,8 +653,8 @@ public class HUDController : MonoBehaviour {
                 {
 
 					_HighscoreMessage.text = LanguageManager._currLanguage.NewHighscore;
-					// With no medal, Next is disabled only on a new highscore. A trial with no
-					// medal is not counted as passed.
+					// A new highscore with no medal disables Next: a trial with no medal is not
+					// counted as passed (GameModeTrial does the same for any win without one).
 					if(stars==0)
                     {
 						_BreakdownMessage.text = LanguageManager._currLanguage.MorePointMedal

@@ -269,7 +269,7 @@ namespace Game.Tests
             Assert.InRange(charged.x, 17f, 18f);
             TestGame.Do("wait 0.5");
             Vector3 super = Shot(1.1f, "release 240 660");
-            Assert.True(Star._isSuperChargedShot);
+            Assert.True(Star._isSuperChargedShot && Star._isChargedShot);
             Assert.InRange(super.magnitude, 22.5f, 24f);
             Assert.InRange(Vector3.Dot(super.normalized, new Vector3(-1f, -1f, 0f).normalized), 0.999f, 1f);
 
