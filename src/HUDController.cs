@@ -468,6 +468,8 @@ public class HUDController : MonoBehaviour {
 			}
 
 		}
+		// Back in the menu, a game left from the pause menu is paused no more, and its music goes on.
+		else if(_isPaused) { _isPaused = false; MusicManager._instance._audio.Play(); }
 	}
 
 	public void EnableWatchADButton()
@@ -1044,8 +1046,10 @@ public class HUDController : MonoBehaviour {
 	private IEnumerator EnableControls(WaitForSeconds stuntime)
 	{
 		yield return stuntime;
-		// Controls stay off if the player entered the launch sequence or died during the stun.
-		if(GameManager._instance.getPlayerController.GetSetState != StarController.EStarState.LaunchSequence && GameManager._instance.getPlayerController.GetSetState != StarController.EStarState.Death)
+		// Controls come back only to a star in flight: not to one on its launcher (a new level's),
+		// in its launch sequence or dead, nor to none (the menu's).
+		StarController star = GameManager._instance.getPlayerController;
+		if(star != null && (star.GetSetState == StarController.EStarState.Launched || star.GetSetState == StarController.EStarState.Charging))
 		{
 			EnableControls();
 		}	

@@ -292,6 +292,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStunAndAPauseEndWithTheirLevel()
+        {
+            TestGame.BootSaved("unlocked");
+            // Restarted during a stun, the new star keeps its controls off until its launch.
+            TestGame.Do("open TrialMenu1", "click trial 0", "tap", "wait 12", "press 540 960", "release 840 960", "wait 1.45");
+            Assert.False(Swipe);
+            TestGame.Do("key Escape", "click restart", "wait 1.5");
+            Assert.False(Swipe);
+            TestGame.Do("tap", "wait 12");
+            Assert.True(Swipe);
+
+            // Left for the menu during a stun: the menu's music plays and the stun's end finds no star.
+            TestGame.Do("press 540 960", "release 840 960", "wait 1.45", "key Escape", "click menu", "wait 3");
+            Assert.True(MusicManager._instance._audio.isPlaying);
+            TestGame.NoErrors();
+        }
+
+        [Fact]
         public void HudShowsHealthTimerGatesCombosAndTheLeaderboard()
         {
             TestGame.Boot();
