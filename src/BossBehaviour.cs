@@ -414,6 +414,7 @@ public class BossBehaviour : MonoBehaviour
                 // The push is 2.5 times the normal one, 7.5 per unit of offset, plus a 1 s stun.
                 DoForce((other.transform.position - _transform.position) * (_force * 2.5f), Vector3.zero, other);
                 GameManager._instance.getPlayerController.OnStun(1);
+                _audiosource.enabled = false;
                 _eCurrentBossState = EBossState.Hunter;
 
             }

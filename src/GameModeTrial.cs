@@ -142,7 +142,7 @@ public class GameModeTrial : GameModeBase
 				// The HUD gets the base score (score * 10) and the time bonus (score * 10 *
 				// remaining fraction), which sum to the final score.
 				this._hudmanagerref.UpdateGameOverHUD(false, false, true, 1, num5, (int)(this._score * 10f), this._score * 10f * num, this._trialdata._id, num3, flag);
-				this._hudmanagerref.UpdateHighscore((int)num3);
+				this._hudmanagerref.UpdateHighscore(this._trialdata._highestscore);
 				// Without a medal the next trial stays locked, so there is no Next.
 				if (this._trialdata._numStars < 1)
 				{

@@ -53,6 +53,8 @@ public class HunterBehaviour : PickupBehaviour {
 	public void OnEnable()
 	{
         _currentState = EState.Idle;
+        // No timer is left over from a chase the hunter's last use cut short.
+        _Timer = 0;
         _Target = null;
         // Distance starts at 999 so nothing reads a pooled hunter as close before its first
         // update.

@@ -28,6 +28,6 @@ public class RotatingBehaviour : MonoBehaviour {
 	 
 	void FixedUpdate () {
 		// A small impulse each physics step builds the spin up gradually.
-		_rb.AddRelativeTorque(_tr.forward * (_speed * Time.fixedDeltaTime * _direction), ForceMode.Impulse);
+		_rb.AddTorque(_tr.forward * (_speed * Time.fixedDeltaTime * _direction), ForceMode.Impulse);
 	}
 }

@@ -42,9 +42,10 @@ public class SplittableObject : MonoBehaviour {
         _Target = null;
         _chaseTime = 0.5f;
         _chaseSpeed = 0.4f;
-        // Timer resets on return to the pool; _explodeTime does not, so a piece zeroed by a
-        // layer-14 hit explodes immediately on every later reuse.
+        // Timer and explode time reset on return to the pool, so a piece that a layer-14 hit
+        // blew up chases again when reused.
         _Timer = 0;
+        _explodeTime = 2.5f;
     }
     private void Update() {
         if (_Target != _gameref.getPlayer) {

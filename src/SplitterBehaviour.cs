@@ -45,6 +45,7 @@ public class SplitterBehaviour : PickupBehaviour {
     public override void OnDisable() {
         base.OnDisable();
         _Target = null;
+        _InRadius = false;
         if (_life < 0) {
             _life = 2;
         }
@@ -73,9 +74,9 @@ public class SplitterBehaviour : PickupBehaviour {
             transform.localScale = Vector3.Lerp(transform.localScale, _TargetScale, Time.deltaTime);
         }else {
             _InRadius = false;
-            // Out of range the time decays but never below 1, so a second approach reaches the
-            // 1.75 s split in 0.75 s.
-            _timeInRadius = Mathf.Clamp(_timeInRadius - Time.deltaTime, 1, 5);
+            // Out of range the time decays, but once past 1 never below 1, so a second approach
+            // reaches the 1.75 s split in 0.75 s; a first one takes the full 1.75 s.
+            _timeInRadius = Mathf.Clamp(_timeInRadius - Time.deltaTime, _timeInRadius >= 1 ? 1 : 0, 5);
             transform.localScale = Vector3.Lerp(transform.localScale, _BaseScale, 0.4f * Time.deltaTime);
 
         }

@@ -321,6 +321,18 @@ namespace Game.Tests
             Host.Advance(1.6f);
             Assert.True(Arena.Controls);
             Assert.False(hunter.transform.parent.gameObject.activeSelf);
+
+            // A chase cut short by a touch leaves no timer behind: taken again at once, it chases.
+            for (int i = 0; i < 2; i++)
+            {
+                Arena.Park(Arena.Spot);
+                Assert.Same(hunter, Arena.Near<HunterBehaviour>(Arena.Spawn("HunterCloudLOD", Arena.Spot + new Vector3(7f, 0f, 0f))));
+                Host.Frame();
+                Assert.Equal(HunterBehaviour.EState.Chase, hunter._currentState);
+                Arena.Touch(hunter);
+                for (int j = 0; j < 200 && hunter.transform.parent.gameObject.activeSelf; j++) Host.Frame();
+                Assert.False(hunter.transform.parent.gameObject.activeSelf);
+            }
             TestGame.NoErrors();
         }
 
@@ -405,6 +417,16 @@ namespace Game.Tests
             Host.Advance(2.7f);
             Assert.Equal(4, Arena.Health);
             Assert.All(pieces, p => Assert.False(p.gameObject.activeSelf));
+
+            // A piece that an obstacle blew up chases the star again when reused.
+            var rock = Arena.Spawn("AsteroidLOD", Arena.Spot + new Vector3(20f, 0f, 0f));
+            var piece = Arena.Spawn("SplitterPiece", rock.transform.position);
+            Host.Advance(0.1f);
+            Assert.False(piece.activeSelf);
+            Assert.Same(piece, Arena.Spawn("SplitterPiece", Arena.Spot + new Vector3(0f, 15f, 0f)));
+            Host.Advance(1f);
+            Assert.True(piece.activeSelf);
+            Assert.True(piece.transform.position.y < 14f);
             TestGame.NoErrors();
         }
 

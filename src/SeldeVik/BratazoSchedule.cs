@@ -51,13 +51,14 @@ namespace SeldeVik {
 		public void getAsset(Package package, string path, Func<Asset, object> cb) {
 		}
 		public static void getAssetFromHttp (string scheme, string host, string absPath, string url, Func<KarmaDataResult<object>, object> cb) {
-			// The callback fires only when the response has text; on failure or empty text cb is
-			// never called.
+			// The callback gets the response's text, or on failure an error with no data.
 			BratazoEngine.instance.server.GetRaw(url, (arg) => {
 				Logger.debug("getAssetFromHttp: Got response " + url + arg.url);
 				if (arg.text != null && cb != null) {
 					KarmaDataResult<object> result = new KarmaDataResult<object>("success", null, arg.text);
 					cb(result);
+				} else if (cb != null) {
+					cb(new KarmaDataResult<object>("error", "no response from " + url, null));
 				}
 				return null;
 			});
