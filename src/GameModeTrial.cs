@@ -13,7 +13,7 @@ public class GameModeTrial : GameModeBase
 		// The trial record is read from the player profile by the GameManager's trial index; its
 		// max time, target scores and high score drive the HUD below.
 		this._trialdata = GameManager._playerProfile.GetTrial(this._gamemanagerref.trialindex);
-		base.ResetHealth();
+		this.ResetHealth();
 		this._score = 0f;
 		this._timeAllowed = this._trialdata._maxtime;
 		this._timeLeft = this._timeAllowed;
@@ -56,7 +56,7 @@ public class GameModeTrial : GameModeBase
 			// The base is always told false; the win or loss outcome is handled only in this
 			// override.
 			base.GameOver(false);
-			string text = "finished";
+			string status = "finished";
 			bool bFirstTime = false;
 			// A stored high score of zero counts as a first attempt for the analytics event.
 			if (this._trialdata._highestscore == 0)
@@ -65,12 +65,12 @@ public class GameModeTrial : GameModeBase
 			}
 			// Fraction of time remaining. With 60s allowed and 45s left: 1 - 15/60 = 0.75, so the
 			// multiplier is 1.75 and a raw score of 20 gives 20 * 10 * 1.75 = 350.
-			float num = 1f - (this._timeAllowed - this._timeLeft) / this._timeAllowed;
-			float num2 = num + 1f;
-			float num3 = this._score * 10f * num2;
-			float num4 = (float)this._trialdata._highestscore;
+			float timeLeftFraction = 1f - (this._timeAllowed - this._timeLeft) / this._timeAllowed;
+			float timeMultiplier = timeLeftFraction + 1f;
+			float finalScore = this._score * 10f * timeMultiplier;
+			int oldHighscore = this._trialdata._highestscore;
 			// Stars stay zero unless the run is won, so any loss reports "none" below.
-			int num5 = 0;
+			int stars = 0;
 			if (IsWin)
 			{
 				// These trial ids are the ones that award the challenger achievements on a win.
@@ -126,7 +126,7 @@ public class GameModeTrial : GameModeBase
 				}
 				// Submit first, so that this run counts toward every trial being gold, then read stars
 				// and the high-score flag for this score.
-				GameManager._playerProfile.SubmitTrialData((int)num3, this._trialdata._id);
+				GameManager._playerProfile.SubmitTrialData((int)finalScore, this._trialdata._id);
 				if (GameManager._playerProfile.AreTrialsGold())
 				{
 					Social.ReportProgress("ACHIEVEMENT_ID_SUPER_CHALLENGER", 100.0, delegate(bool success)
@@ -137,11 +137,11 @@ public class GameModeTrial : GameModeBase
 						}
 					});
 				}
-				num5 = GameManager._playerProfile.GetStarsThisTry(this._trialdata._id, (int)num3);
-				bool flag = GameManager._playerProfile.IsHigherScore(this._trialdata._id, (int)num3);
+				stars = GameManager._playerProfile.GetStarsThisTry(this._trialdata._id, (int)finalScore);
+				bool higherScore = GameManager._playerProfile.IsHigherScore(this._trialdata._id, (int)finalScore);
 				// The HUD gets the base score (score * 10) and the time bonus (score * 10 *
 				// remaining fraction), which sum to the final score.
-				this._hudmanagerref.UpdateGameOverHUD(false, false, true, 1, num5, (int)(this._score * 10f), this._score * 10f * num, this._trialdata._id, num3, flag);
+				this._hudmanagerref.UpdateGameOverHUD(false, false, true, 1, stars, (int)(this._score * 10f), this._score * 10f * timeLeftFraction, this._trialdata._id, finalScore, higherScore);
 				this._hudmanagerref.UpdateHighscore(this._trialdata._highestscore);
 				// Without a medal the next trial stays locked, so there is no Next.
 				if (this._trialdata._numStars < 1)
@@ -154,7 +154,7 @@ public class GameModeTrial : GameModeBase
 			// and its outcome and HUD win.
 			if (!IsWin && Time.time > this._endTime)
 			{
-				text = "timeout";
+				status = "timeout";
 				this._hudmanagerref.UpdateGameOverHUD(true, false, false, 1, 0, 0, 0f, 0f, 0f, false);
 				ADManager._instance.bDeathsExceeded = ADManager._instance.bDeathsExceeded;
 				MusicManager._instance.PlayLose();
@@ -166,7 +166,7 @@ public class GameModeTrial : GameModeBase
 			}
 			if (!IsWin && this._Health <= 0)
 			{
-				text = "died";
+				status = "died";
 				this._hudmanagerref.UpdateGameOverHUD(false, true, false, 1, 0, 0, 0f, 0f, 0f, false);
 				ADManager._instance.bDeathsExceeded = ADManager._instance.bDeathsExceeded;
 				MusicManager._instance.PlayLose();
@@ -175,27 +175,27 @@ public class GameModeTrial : GameModeBase
 					this._hudmanagerref._NextButton.interactable = false;
 				}
 			}
-			string text2 = string.Empty;
-			switch (num5)
+			string medal = string.Empty;
+			switch (stars)
 			{
 				case 0:
-					text2 = "none";
+					medal = "none";
 					break;
 				case 1:
-					text2 = "bronze";
+					medal = "bronze";
 					break;
 				case 2:
-					text2 = "silver";
+					medal = "silver";
 					break;
 				case 3:
-					text2 = "gold";
+					medal = "gold";
 					break;
 				default:
 					break;
 			}
 			// Both totals are sent, lifetime plus this run and lifetime alone, because the profile
 			// counters are not updated until the lines after this call.
-			SeldeVik.BratazoHelper.GameCompleteEvent("challenge", text, bFirstTime, this._enemieskilled + GameManager._playerProfile.GetSetPlayerData.enemieskilled, GameManager._playerProfile.GetSetPlayerData.enemieskilled, this._numpickups + GameManager._playerProfile.GetSetPlayerData.numpickups, GameManager._playerProfile.GetSetPlayerData.numpickups, (int)num3, (int)num4, 0, 0, this._numBratazos, 0, 0, 0f, this._trialdata._id + 1, text2);
+			SeldeVik.BratazoHelper.GameCompleteEvent("challenge", status, bFirstTime, this._enemieskilled + GameManager._playerProfile.GetSetPlayerData.enemieskilled, GameManager._playerProfile.GetSetPlayerData.enemieskilled, this._numpickups + GameManager._playerProfile.GetSetPlayerData.numpickups, GameManager._playerProfile.GetSetPlayerData.numpickups, (int)finalScore, oldHighscore, 0, 0, this._numBratazos, 0, 0, 0f, this._trialdata._id + 1, medal);
 			GameManager._playerProfile.GetSetPlayerData.numpickups += this._numpickups;
 			GameManager._playerProfile.GetSetPlayerData.enemieskilled += this._enemieskilled;
 			// Achievement thresholds are tested against the lifetime totals just updated, so they

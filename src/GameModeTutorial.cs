@@ -14,8 +14,8 @@ public class GameModeTutorial : GameModeBase
 	public override void InitGameMode()
 	{
 		SeldeVik.BratazoHelper.TutorialStartEvent();
-		this._eTutorialState = GameModeBase.ETUTORIALSTATE.Begin;
-		base.ResetHealth();
+		this._eTutorialState = ETUTORIALSTATE.Begin;
+		this.ResetHealth();
 		this._score = 0f;
 		// The 240s limit only drives the timer display; when it expires the tutorial keeps going
 		// (see Update).
@@ -35,11 +35,11 @@ public class GameModeTutorial : GameModeBase
 		{
 			switch (this._eTutorialState)
 			{
-				case GameModeBase.ETUTORIALSTATE.Begin:
+				case ETUTORIALSTATE.Begin:
 					this._objectiveText.text = string.Empty;
 					this._hudmanagerref.DisableControls(0f);
 					break;
-				case GameModeBase.ETUTORIALSTATE.Shoot:
+				case ETUTORIALSTATE.Shoot:
 					this._hudmanagerref._shootpointer.SetActive(true);
 					this._hudmanagerref.EnableSwiper();
 					this._objectiveText.text = this._language.TutShoot + "\n" + this._flickshots + "/5";
@@ -49,41 +49,41 @@ public class GameModeTutorial : GameModeBase
 					{
 						this._hudmanagerref._shootpointer.SetActive(false);
 						this._hudmanagerref._chargepointer.SetActive(true);
-						this._eTutorialState = GameModeBase.ETUTORIALSTATE.HoldShoot;
+						this._eTutorialState = ETUTORIALSTATE.HoldShoot;
 					}
 					break;
-				case GameModeBase.ETUTORIALSTATE.HoldShoot:
+				case ETUTORIALSTATE.HoldShoot:
 					this._objectiveText.text = this._language.TutCharge + "\n" + this._language.TutCharge2 + "\n" + this._chargeshots + "/5";
 					if (this._chargeshots == 5)
 					{
-						this._eTutorialState = GameModeBase.ETUTORIALSTATE.Steer;
+						this._eTutorialState = ETUTORIALSTATE.Steer;
 						this._hudmanagerref._chargepointer.SetActive(false);
 						this._hudmanagerref._Steerpointers.SetActive(true);
 					}
 					break;
-				case GameModeBase.ETUTORIALSTATE.Steer:
+				case ETUTORIALSTATE.Steer:
 					this._hudmanagerref.EnableSteering();
 					this._objectiveText.text = this._language.TutSteer;
 					if (this._bHasSteered)
 					{
-						this._eTutorialState = GameModeBase.ETUTORIALSTATE.Pickups;
+						this._eTutorialState = ETUTORIALSTATE.Pickups;
 						this._hudmanagerref._Steerpointers.SetActive(false);
 						TutorialManager._instance.RemoveGate(0);
 					}
 					break;
-				case GameModeBase.ETUTORIALSTATE.Pickups:
+				case ETUTORIALSTATE.Pickups:
 					this._objectiveText.text = this._language.TutPickups + "\n" + this._numpickups + "/30";
 					break;
-				case GameModeBase.ETUTORIALSTATE.Gate:
+				case ETUTORIALSTATE.Gate:
 					this._objectiveText.text = this._language.TutGate;
 					break;
-				case GameModeBase.ETUTORIALSTATE.Enemies:
+				case ETUTORIALSTATE.Enemies:
 					this._objectiveText.text = this._language.TutEnemies + "\n" + this._enemieskilled + "/5";
 					break;
-				case GameModeBase.ETUTORIALSTATE.Artefact:
+				case ETUTORIALSTATE.Artefact:
 					this._objectiveText.text = this._language.TutArtefact;
 					break;
-				case GameModeBase.ETUTORIALSTATE.Finish:
+				case ETUTORIALSTATE.Finish:
 					if (!this._bIsGameOver)
 					{
 						MusicManager._instance.PlayWin();
@@ -112,12 +112,12 @@ public class GameModeTutorial : GameModeBase
 	public override void ArtefactObtained()
 	{
 		// Finish is handled in the next Update, which plays the win music and calls GameOver.
-		this._eTutorialState = GameModeBase.ETUTORIALSTATE.Finish;
+		this._eTutorialState = ETUTORIALSTATE.Finish;
 	}
 
 	public override void GateCollected()
 	{
-		this._eTutorialState = GameModeBase.ETUTORIALSTATE.Enemies;
+		this._eTutorialState = ETUTORIALSTATE.Enemies;
 		this._hudmanagerref.UpdateGatesHUD(0);
 		TutorialManager._instance.RemoveGate(2);
 	}
@@ -156,7 +156,7 @@ public class GameModeTutorial : GameModeBase
 			// pickups show counts above 30.
 			if (this._numpickups == 30)
 			{
-				this._eTutorialState = GameModeBase.ETUTORIALSTATE.Gate;
+				this._eTutorialState = ETUTORIALSTATE.Gate;
 				this._numpickups++;
 				this._hudmanagerref.UpdateGatesHUD(1);
 				TutorialManager._instance.RemoveGate(1);
@@ -198,7 +198,7 @@ public class GameModeTutorial : GameModeBase
 			this._enemieskilled++;
 			if (this._enemieskilled == 5)
 			{
-				this._eTutorialState = GameModeBase.ETUTORIALSTATE.Artefact;
+				this._eTutorialState = ETUTORIALSTATE.Artefact;
 				this._hudmanagerref._timepointer.SetActive(false);
 				this._hudmanagerref._downPointer.SetActive(false);
 				TutorialManager._instance.RemoveGate(3);
@@ -225,7 +225,7 @@ public class GameModeTutorial : GameModeBase
 		SeldeVik.BratazoHelper.TutorialCompleteEvent("complete", bFirstTime);
 		GameManager._playerProfile.GetSetPlayerData.tutorialcomplete = 1;
 		GameManager._playerProfile.LocalSave();
-		base.StartCoroutine(this.ExitTutorial());
+		this.StartCoroutine(this.ExitTutorial());
 	}
 
 	private IEnumerator ExitTutorial()
@@ -236,6 +236,5 @@ public class GameModeTutorial : GameModeBase
 		this.Reset();
 		GameManager._instance.SetGameMode(0);
 		GameManager._instance.LoadLevel(2);
-		yield break;
 	}
 }
