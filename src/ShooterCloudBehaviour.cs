@@ -152,7 +152,7 @@ public class ShooterCloudBehaviour : PickupBehaviour {
         project.position = _transform.position + _transform.forward * -0.33f;
 
         Quaternion lookrot = Quaternion.LookRotation(_shootDirection);
-        project.transform.rotation = lookrot;
+        project.rotation = lookrot;
         // Impulse is randomised between 8 and 9.5 for a force of 9.
         project.GetComponent<Rigidbody>().AddForce(project.forward * Random.Range(_shootForce - 1.0f, _shootForce + 0.5f), ForceMode.Impulse);
         yield return waittime;
@@ -172,19 +172,18 @@ public class ShooterCloudBehaviour : PickupBehaviour {
     public override void OnTriggerEnter(Collider other) {
         if (other.CompareTag("Player")) {
             // Dies on a hit when life is already zero or the player hit with a charged shot.
-            if (_life == 0 || _gameref.getPlayerController._isChargedShot == true) {
+            if (_life == 0 || _gameref.getPlayerController._isChargedShot) {
                 _alive = false;
             }
             OnPickup();
             DoForce((other.transform.position - _transform.position) * _force, Vector3.zero, other);
             Camera.main.GetComponent<CameraFollow>().CamShake();
             // Hit effects are placed a third of the cloud-to-player offset beyond the player.
-            Vector3 force = (other.transform.position - _transform.position) * 0.33f;
-            Transform go = _poolref.GetObjectFromPool(_hitParticles).transform;
-            go.transform.position = force + other.transform.position;
-            go.position = force + other.transform.position;
-            go = PoolManager._instance.GetObjectFromPool(_hitParticles2).transform;
-            go.position = force + other.transform.position;
+            Vector3 particlepos = (other.transform.position - _transform.position) * 0.33f;
+            Transform tparticle = _poolref.GetObjectFromPool(_hitParticles).transform;
+            tparticle.position = particlepos + other.transform.position;
+            tparticle = PoolManager._instance.GetObjectFromPool(_hitParticles2).transform;
+            tparticle.position = particlepos + other.transform.position;
         }
     }
 }

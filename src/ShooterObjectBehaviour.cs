@@ -62,8 +62,8 @@ public class ShooterObjectBehaviour : MonoBehaviour {
             DoForce((other.transform.position - transform.position) * _force, Vector3.zero, other);
             GameObject go = PoolManager._instance.GetObjectFromPool(_hitParticles);
             // Particles sit half the projectile-to-player offset beyond the player.
-            Vector3 force = (other.transform.position - transform.position) * 0.5f;
-            go.transform.position = force + other.transform.position;
+            Vector3 particlepos = (other.transform.position - transform.position) * 0.5f;
+            go.transform.position = particlepos + other.transform.position;
             Camera.main.GetComponent<CameraFollow>().CamShake();
             GameManager._instance.getPlayerController.OnStun(0.5f);
         }

@@ -85,9 +85,9 @@ public class SplittableObject : MonoBehaviour {
                 // The player is spared during the launch sequence.
                 if (c.CompareTag("Player") && _gameref.getPlayerController.GetSetState != StarController.EStarState.LaunchSequence)
                 {
-                    Vector3 force = (c.transform.position - _transform.position) * 0.5f;
-                    _poolref.GetObjectFromPool(_hitParticles).transform.position = force + c.transform.position;
-                    _poolref.GetObjectFromPool(_hitParticles2).transform.position = force + c.transform.position;
+                    Vector3 particlepos = (c.transform.position - _transform.position) * 0.5f;
+                    _poolref.GetObjectFromPool(_hitParticles).transform.position = particlepos + c.transform.position;
+                    _poolref.GetObjectFromPool(_hitParticles2).transform.position = particlepos + c.transform.position;
                     if(_gameref._activeGameMode != null) {
                         _gameref._activeGameMode.OnDamage(_damageAmount);
                     }

@@ -99,14 +99,11 @@ public class SplitterBehaviour : PickupBehaviour {
             OnPickup();
             DoForce((other.transform.position - transform.position) * _force, Vector3.zero, other);
             Camera.main.GetComponent<CameraFollow>().CamShake();
-            Vector3 force = (other.transform.position - transform.position) * 0.5f;
+            Vector3 particlepos = (other.transform.position - transform.position) * 0.5f;
             GameObject go = PoolManager._instance.GetObjectFromPool(_hitParticles);
-            Transform got = go.transform;
-            Vector3 newpos = force + other.transform.position;
-            go.transform.position = newpos;
-            got.position = newpos;
+            go.transform.position = particlepos + other.transform.position;
             go = PoolManager._instance.GetObjectFromPool(_hitParticles2);
-            go.transform.position = force + other.transform.position;
+            go.transform.position = particlepos + other.transform.position;
         }
     }
 }

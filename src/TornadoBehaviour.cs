@@ -62,8 +62,8 @@ public class TornadoBehaviour : MonoBehaviour {
                 _gameref._activeGameMode.OnDamage(_Damage);
             }
             DoForce((other.transform.position - _transform.position) * _force, Vector3.zero, other);
-            Vector3 force = (other.transform.position - _transform.position) * 0.5f;
-            _poolref.GetObjectFromPool(_hitParticles).transform.position = force + other.transform.position;
+            Vector3 particlepos = (other.transform.position - _transform.position) * 0.5f;
+            _poolref.GetObjectFromPool(_hitParticles).transform.position = particlepos + other.transform.position;
             Camera.main.GetComponent<CameraFollow>().CamShake();
             _gameref.getPlayerController.OnStun(0.5f);
             // Name-based stop does not affect the coroutine started with an IEnumerator; if it

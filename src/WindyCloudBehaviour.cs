@@ -130,21 +130,18 @@ public class WindyCloudBehaviour : PickupBehaviour {
     public override void OnTriggerEnter(Collider other) {
         if (other.CompareTag("Player")) {
             // Dies on a hit when life is already zero or the hit is a charged shot.
-            if (_life == 0 || _gameref.getPlayerController._isChargedShot == true) {
+            if (_life == 0 || _gameref.getPlayerController._isChargedShot) {
                 _alive = false;
             }
             OnPickup();
             DoForce((other.transform.position - transform.position) * _force, Vector3.zero, other);
             Camera.main.GetComponent<CameraFollow>().CamShake();
             // Hit effects go a third of the offset beyond the player.
-            Vector3 force = (other.transform.position - transform.position) * 0.33f;
+            Vector3 particlepos = (other.transform.position - transform.position) * 0.33f;
             GameObject go = _poolref.GetObjectFromPool(_hitParticles);
-            Transform gt = go.transform;
-            Vector3 newpos = force + other.transform.position;
-            go.transform.position = newpos;
-            gt.position = newpos;
+            go.transform.position = particlepos + other.transform.position;
             go = _poolref.GetObjectFromPool(_hitParticles2);
-            go.transform.position = force + other.transform.position;
+            go.transform.position = particlepos + other.transform.position;
         }
     }
 }
