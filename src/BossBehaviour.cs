@@ -145,7 +145,8 @@ public class BossBehaviour : MonoBehaviour
 
             case EBossState.Dying:
                 {
-                    // The mesh shrinks by 0.12 per second. From scale 1 that takes about 8.3 s.
+                    // The scale moves 0.12 per second toward zero. From scale 1, a length of 1.73,
+                    // that takes about 14 s.
                     _MoonMesh.localScale = Vector3.MoveTowards(_MoonMesh.localScale, Vector3.zero,Time.deltaTime * 0.12f);
                     // The explosion check keeps MoonDead from starting again on every frame the
                     // scale stays at zero.
@@ -271,10 +272,10 @@ public class BossBehaviour : MonoBehaviour
                             float scaleloc = Random.Range(0.6f,1.1f);
                             tempobj.localScale = new Vector3(scaleloc,scaleloc,scaleloc);
 
-                            MoonRockBehaviour temprb = objloc.GetComponent<MoonRockBehaviour>();
-                            if (temprb != null)
+                            MoonRockBehaviour rock = objloc.GetComponent<MoonRockBehaviour>();
+                            if (rock != null)
                             {
-                                temprb.Shoot(_TargetDirection);
+                                rock.Shoot(_TargetDirection);
                                 _firetime = Time.time + 1f;
                             }
                         }

@@ -649,7 +649,7 @@ public class HUDController : MonoBehaviour {
 
 				_GameOverMessage.text = LanguageManager._currLanguage.ChallengeComplete;
 				_GameOverMessage.color = Color.green;
-				int morestars = 0;
+				int reward = 0;
 
 				if(higherscore)
                 {
@@ -678,7 +678,7 @@ public class HUDController : MonoBehaviour {
 
 						// Medal rewards are a base of 25, 50 or 100 plus 5 per point of health
 						// bonus. For example, silver with a health bonus of 3 gives 50 + 15 = 65.
-						morestars = 25 + ((int)healthbonus * 5);
+						reward = 25 + ((int)healthbonus * 5);
 						bmedal.SetActive(true);
 					}
 					else if(stars==2)
@@ -689,7 +689,7 @@ public class HUDController : MonoBehaviour {
 						_BreakdownMessage.color = Color.red;
 						_BreakdownMessage.color = _silverColor;
 
-						morestars = 50 + ((int)healthbonus * 5);
+						reward = 50 + ((int)healthbonus * 5);
 						smedal.SetActive(true);
 					}
 					else if(stars==3)
@@ -700,7 +700,7 @@ public class HUDController : MonoBehaviour {
 						_BreakdownMessage.color = Color.red;
 						_BreakdownMessage.color = _goldColor;
 
-						morestars = 100 + ((int)healthbonus * 5);
+						reward = 100 + ((int)healthbonus * 5);
 						gmedal.SetActive(true);
 					}
 
@@ -721,27 +721,27 @@ public class HUDController : MonoBehaviour {
 						_BreakdownMessage.text = LanguageManager._currLanguage.ObtainedAnother + "\n" + LanguageManager._currLanguage.ObtainedBronze3;
 						_BreakdownMessage.color = _bronzeColor;
 
-						morestars = 25 + ((int)healthbonus * 5);
+						reward = 25 + ((int)healthbonus * 5);
 						bmedal.SetActive(true);
 					}
 					else if(stars==2)
                     {
 						_BreakdownMessage.text = LanguageManager._currLanguage.ObtainedAnother + "\n" + LanguageManager._currLanguage.ObtainedSilver3;
 						_BreakdownMessage.color = _silverColor;
-						morestars = 50 + ((int)healthbonus * 5);
+						reward = 50 + ((int)healthbonus * 5);
 						smedal.SetActive(true);
 					}
 					else if(stars==3)
                     {
 						_BreakdownMessage.text = LanguageManager._currLanguage.ObtainedAnother + "\n" + LanguageManager._currLanguage.ObtainedGold3;
 						_BreakdownMessage.color = _goldColor;
-						morestars = 100 + ((int)healthbonus * 5);
+						reward = 100 + ((int)healthbonus * 5);
 						gmedal.SetActive(true);
 					}
 				}
-				if(morestars!=0)
+				if(reward!=0)
                 {
-					_currency.text = "\n\n\n" + morestars;
+					_currency.text = "\n\n\n" + reward;
 					
                 }
                 else
@@ -918,10 +918,9 @@ public class HUDController : MonoBehaviour {
 	public void UpdateScoreHUD(float value)
 	{
 		// Shown score is the value times 10. For example, 12.34 is shown as "123".
-		float g = value*10;
 		_scoreBar.Play();
 
-		_scoreText.text = g.ToString("N0");
+		_scoreText.text = (value*10).ToString("N0");
 	}
 
 	public void UpdateTimerHUD(float timeleft, float timenorm)

@@ -20,7 +20,7 @@ public class MinerBehaviour : PickupBehaviour {
 
         // Range over ints excludes the upper bound, so this picks 1 or 2, giving each miner an
         // even chance of spinning either way at 60 degrees per second.
-        if(UnityEngine.Mathf.Round(UnityEngine.Random.Range(1, 3)) == 1)
+        if(UnityEngine.Random.Range(1, 3) == 1)
         {
             _speed = 60 * -1;
         }

@@ -15,7 +15,7 @@ public class RotatingBehaviour : MonoBehaviour {
 		_rb = GetComponent<Rigidbody>();
 		// Picks 1 or 2 with equal chance, because the int Range excludes 3, so the spin direction
 		// is random.
-		if(UnityEngine.Mathf.Round(UnityEngine.Random.Range(1, 3)) == 1)
+		if(UnityEngine.Random.Range(1, 3) == 1)
 		{
 			_direction = -1;
 		}
