@@ -9,22 +9,22 @@ public class ButtonSwipe : EventTrigger
 {
     public override void OnPointerDown(PointerEventData eventData)
     {
-        StarController _starcontroller = GameManager._instance.getPlayerController;
-        _starcontroller.GetSetState = StarController.EStarState.Charging;
-        _starcontroller._ChargeTimer = Time.time + 0.25f;
-        _starcontroller.OnChargeEnter();
+        StarController starcontroller = GameManager._instance.getPlayerController;
+        starcontroller.GetSetState = StarController.EStarState.Charging;
+        starcontroller._ChargeTimer = Time.time + 0.25f;
+        starcontroller.OnChargeEnter();
 
         // pressPosition is the point where the touch first went down, and position is the point
         // where it was let go, so the two give the swipe.
-        _starcontroller._SwipeStart = eventData.pressPosition;
+        starcontroller._SwipeStart = eventData.pressPosition;
     }
 
     public override void OnPointerUp(PointerEventData eventData)
     {
-        StarController _starcontroller = GameManager._instance.getPlayerController;
-        _starcontroller.GetSetState = StarController.EStarState.Launched;
-        _starcontroller.OnChargeExit();
+        StarController starcontroller = GameManager._instance.getPlayerController;
+        starcontroller.GetSetState = StarController.EStarState.Launched;
+        starcontroller.OnChargeExit();
 
-        _starcontroller._SwipeEnd = eventData.position;
+        starcontroller._SwipeEnd = eventData.position;
     }
 }

@@ -815,11 +815,11 @@ public class HUDController : MonoBehaviour {
 	}
 
 
-	public void PlayWaveInfo(int _wave)
+	public void PlayWaveInfo(int wave)
 	{
 
 		StringBuilder s = new StringBuilder(LanguageManager._currLanguage.Wave);
-		s.Append(_wave).Append("! \n").Append(LanguageManager._currLanguage.Health);
+		s.Append(wave).Append("! \n").Append(LanguageManager._currLanguage.Health);
 
 		_waveInfo.text =s.ToString();
 		_waveInfo.gameObject.SetActive(true);
