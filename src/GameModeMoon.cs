@@ -8,7 +8,7 @@ public class GameModeMoon : GameModeBase
 {
 	public override void InitGameMode()
 	{
-		base.ResetHealth();
+		this.ResetHealth();
 		this._score = 0f;
 		this._timeLeft = this._timeAllowed;
 		this._hudmanagerref.UpdateTimerHUD(this._timeAllowed, 1f);

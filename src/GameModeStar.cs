@@ -14,7 +14,7 @@ public class GameModeStar : GameModeBase
 
 	public override void InitGameMode()
 	{
-		base.ResetHealth();
+		this.ResetHealth();
 		this._score = 0f;
 		this._currRoom = 0;
 		this._firstRoomY = this._gamemanagerref.getPlayer.transform.position.y;

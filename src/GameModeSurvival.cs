@@ -23,7 +23,7 @@ public class GameModeSurvival : GameModeBase
 		{
 			this._hudmanagerref.PlayWaveInfo(this._waveIndex + 1);
 		}
-		base.ResetHealth();
+		this.ResetHealth();
 		this._timeLeft = this._timeAllowed;
 		this._hudmanagerref.UpdateHighscore(this._playerProf.survivalhighscore);
 		this._hudmanagerref.UpdateWaveMultipler(this._waveIndex + 1);
@@ -66,7 +66,7 @@ public class GameModeSurvival : GameModeBase
 			}
 			else
 			{
-				base.StartCoroutine(this.NextWave());
+				this.StartCoroutine(this.NextWave());
 			}
 		}
 	}
